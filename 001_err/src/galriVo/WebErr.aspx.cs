@@ -1,0 +1,50 @@
+namespace err.galriVo
+{
+	using System;
+	using System.Web;
+	using System.Web.UI.WebControls;
+	using System.Web.UI.HtmlControls;
+
+    /// <summary>
+    /// 功能描述:出错信息！
+    /// </summary>
+    public class WebErr : System.Web.UI.Page
+    {
+      protected System.Web.UI.WebControls.LinkButton LinkButton1;
+      
+		#region 页面加载
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+		}
+		#endregion
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+          this.LinkButton1.Click += new System.EventHandler(this.LinkButton1_Click);
+          this.Load += new System.EventHandler(this.Page_Load);
+
+        }
+		#endregion
+
+        #region 跳出
+        private void LinkButton1_Click(object sender, System.EventArgs e)
+        {
+          Response.Redirect("../index.aspx");
+        }
+		#endregion
+    }
+}
