@@ -123,7 +123,7 @@ using System.Data.OleDb;
 
 			if(txtUserName.Text!="" &&txtPwd.Text!="")
 			{
-				string pss = err.DB.EncryptPassword(txtPwd.Text.Trim(), "MD5");
+				string pss = DB.EncryptPassword(txtPwd.Text.Trim(), "MD5");
 	
 				if(bbs.selectBbs_userBynamePassword(txtUserName.Text,pss).Tables[0].Rows.Count==0)
 				{

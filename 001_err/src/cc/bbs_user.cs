@@ -114,8 +114,7 @@ namespace err.cc
             DataSet dataSet = new DataSet();
             SqlConnection selectConnection = DB.creatCon();
             SqlDataAdapter adapter = new SqlDataAdapter {
-                SelectCommand = new SqlCommand("sp_GetUserInfo", selectConnection),
-                SelectCommand = { CommandType = CommandType.StoredProcedure }
+                SelectCommand = new SqlCommand("sp_GetUserInfo", selectConnection) { CommandType = CommandType.StoredProcedure }
             };
             SqlParameter parameter = new SqlParameter("@name", SqlDbType.NVarChar, 12) {
                 Value = name
@@ -152,8 +151,7 @@ namespace err.cc
             DataSet dataSet = new DataSet();
             SqlConnection selectConnection = DB.creatCon();
             SqlDataAdapter adapter = new SqlDataAdapter {
-                SelectCommand = new SqlCommand("sp_CheckEmail", selectConnection),
-                SelectCommand = { CommandType = CommandType.StoredProcedure }
+                SelectCommand = new SqlCommand("sp_CheckEmail", selectConnection) { CommandType = CommandType.StoredProcedure }
             };
             SqlParameter parameter = new SqlParameter("@Email", SqlDbType.NVarChar, 12) {
                 Value = Email

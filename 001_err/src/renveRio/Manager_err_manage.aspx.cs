@@ -7,7 +7,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using err.cc;
-using err.ac;
 namespace err.renveRio {
     public class Manager_err_manage : System.Web.UI.Page {
         protected System.Web.UI.WebControls.TextBox TextSelect;

@@ -5,7 +5,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls; 
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
-using err.cs; 
 using err.cc; 
  
 namespace err.renveRio { 
