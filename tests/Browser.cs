@@ -33,8 +33,10 @@ public class Browser
 	}
 
 	// Posts the page's form as a browser would when the control named by button is clicked: a submit
-	// button by its name, a LinkButton or AutoPostBack control by its postback target (target: true).
-	public string Post(string button, Dictionary<string, string> fields = null, bool target = false)
+	// button by its name, a LinkButton or AutoPostBack control by its postback target (target: true);
+	// with a file, as a multipart upload.
+	public string Post(string button, Dictionary<string, string> fields = null, bool target = false,
+		(string field, string name, byte[] bytes) file = default)
 	{
 		var form = Doc.Forms[0];
 		var data = new List<KeyValuePair<string, string>>();
@@ -73,11 +75,15 @@ public class Browser
 			else data.Add(new(button, "x"));
 		}
 		var action = form.GetAttribute("action");
-		var req = new HttpRequestMessage(HttpMethod.Post, new Uri(Url, string.IsNullOrEmpty(action) ? Url.AbsolutePath : action))
+		HttpContent content = new FormUrlEncodedContent(data);
+		if (file.field != null)
 		{
-			Content = new FormUrlEncodedContent(data)
-		};
-		return Send(req);
+			var multipart = new MultipartFormDataContent();
+			foreach (var d in data) multipart.Add(new StringContent(d.Value), d.Key);
+			multipart.Add(new ByteArrayContent(file.bytes), file.field, file.name);
+			content = multipart;
+		}
+		return Send(new HttpRequestMessage(HttpMethod.Post, new Uri(Url, string.IsNullOrEmpty(action) ? Url.AbsolutePath : action)) { Content = content });
 	}
 
 	string Send(HttpRequestMessage req)

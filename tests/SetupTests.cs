@@ -6,9 +6,9 @@ namespace tests;
 // so each run stops at that step. These check all that comes before it.
 public class SetupTests
 {
-	static readonly string Top = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
+	internal static readonly string Top = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../.."));
 
-	static string Run(string file, string args, out int exit)
+	internal static string Run(string file, out int exit, params string[] args)
 	{
 		var p = Process.Start(new ProcessStartInfo(file, args) { RedirectStandardOutput = true, RedirectStandardError = true });
 		var output = p.StandardOutput.ReadToEndAsync();
@@ -36,11 +36,11 @@ public class SetupTests
 	{
 		var db = Browser.Unique("setup").ToLowerInvariant();
 		var target = Path.Combine(Path.GetTempPath(), db);
-		var log = Run("bash", $"{Top}/002_installDB/example.sh {target} {db}", out var exit);
+		var log = Run("bash", out var exit, $"{Top}/002_installDB/example.sh", target, db);
 		Assert.NotEqual(0, exit);
 		Assert.Contains("Access denied", log);
 		Assert.Contains($"-d\"{db}\" -i \"{target}/db.sql\"", File.ReadAllText(Path.Combine(target, "install.bat")));
-		var found = Run("su", $"postgres -c \"psql -tAc \\\"select 1 from pg_database where datname='{db}'\\\"\"", out _);
+		var found = Run("su", out _, "postgres", "-c", $"psql -tAc \"select 1 from pg_database where datname='{db}'\"");
 		Assert.Equal("1", found.Trim());
 	}
 }

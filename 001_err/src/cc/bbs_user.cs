@@ -153,7 +153,7 @@ namespace err.cc
             SqlDataAdapter adapter = new SqlDataAdapter {
                 SelectCommand = new SqlCommand("sp_CheckEmail", selectConnection) { CommandType = CommandType.StoredProcedure }
             };
-            SqlParameter parameter = new SqlParameter("@Email", SqlDbType.NVarChar, 12) {
+            SqlParameter parameter = new SqlParameter("@Email", SqlDbType.NVarChar, 50) {
                 Value = Email
             };
             adapter.SelectCommand.Parameters.Add(parameter);

@@ -179,7 +179,7 @@ namespace err.galriVo
             }
             catch (Exception ex)
             {
-                Response.Write("<script languge=javascript'>alert('这条消息已经被删除，或者已经不存在'); window.location.href='index1.aspx'</script>");
+                Response.Write("<script languge=javascript'>alert('这条消息已经被删除，或者已经不存在'); window.location.href='../index.aspx'</script>");
                 ex.GetBaseException();
             }
 
@@ -198,7 +198,7 @@ namespace err.galriVo
             }
             catch (Exception ex)
             {
-                Response.Write("<script languge=javascript'>alert('这条消息已经被删除，或者已经不存在'); window.location.href='index1.aspx'</script>");
+                Response.Write("<script languge=javascript'>alert('这条消息已经被删除，或者已经不存在'); window.location.href='../index.aspx'</script>");
                 ex.GetBaseException();
             }
 

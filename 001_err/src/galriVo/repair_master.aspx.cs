@@ -141,6 +141,7 @@ namespace err.galriVo
             this.zdgbao.ItemCommand += new DataGridCommandEventHandler(this.zdgbao_ItemCommand_1);
             this.zdgbao.ItemDataBound += new DataGridItemEventHandler(this.zdgbao_ItemDataBound_2);
             this.lblLast.Click += new EventHandler(this.lblLast_Click);
+            this.dyy.Click += new EventHandler(this.dyy_Click);
             this.LinkButton1.Click += new EventHandler(this.LinkButton1_Click);
             this.xyy.Click += new EventHandler(this.xyy_Click);
             this.zhyy.Click += new EventHandler(this.zhyy_Click);

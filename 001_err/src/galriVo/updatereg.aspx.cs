@@ -128,7 +128,7 @@ namespace err.galriVo
           DropCity.DataTextField="addtwo";
           DropCity.DataValueField="id_addtwo";
           DropCity.DataBind();
-
+          DropCity_SelectedIndexChanged(sender, e);
 
 
         }

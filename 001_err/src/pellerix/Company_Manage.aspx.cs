@@ -88,7 +88,6 @@ namespace err.pellerix
 		{
 			DataGrid1.CurrentPageIndex=0;
 			BindData();
-			TextSelect.Text="";
 		}
 		private void BindData()
 		{

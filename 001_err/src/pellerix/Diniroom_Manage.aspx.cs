@@ -137,8 +137,6 @@ namespace err.pellerix
 			// current index.
 			this.DataGrid1.CurrentPageIndex=0;
 			BindData();
-			// Cleared only after binding, so the search still uses the typed text.
-			this.TextSelect.Text="";
 		}
 
 		private void btnDel_Click(object sender, System.EventArgs e)

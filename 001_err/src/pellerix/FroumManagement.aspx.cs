@@ -45,7 +45,7 @@ namespace err.pellerix
                 Session["name"] = e.Item.Cells[1].Text;
                 Session["Content"] = e.Item.Cells[10].Text;
                 Session["FroumId"] = e.Item.Cells[0].Text;
-                Session["Answer"] = e.Item.Cells[11].Text;
+                Session["Answer"] = e.Item.Cells[11].Text.Replace("&nbsp;", "");
                 base.Response.Redirect("FroumReply.aspx");
             }
         }

@@ -76,6 +76,7 @@ namespace err.pellerix
 		private void InitializeComponent()
 		{    
 			this.btnAdd.Click += new System.EventHandler(this.btnAdd_Click);
+			this.btnReturn.Click += new System.EventHandler(this.btnReturn_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion

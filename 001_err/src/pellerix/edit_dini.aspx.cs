@@ -90,8 +90,12 @@ namespace err.pellerix
 				da.Fill(ds);
 			
 				txtTitle.Text=ds.Tables[0].Rows[0]["Name"].ToString();
-				// Only Name and Deatail are loaded, so the contact boxes stay empty unless typed
-				// in. btnEdit_Click still sends all of them.
+				txtLinkMan.Text=ds.Tables[0].Rows[0]["LinkMan"].ToString();
+				txtEmail.Text=ds.Tables[0].Rows[0]["Email"].ToString();
+				txtJob.Text=ds.Tables[0].Rows[0]["Job"].ToString();
+				txtMobile.Text=ds.Tables[0].Rows[0]["Mobile"].ToString();
+				txtPhone.Text=ds.Tables[0].Rows[0]["Phone"].ToString();
+				txtQQ.Text=ds.Tables[0].Rows[0]["QQ"].ToString();
 				CC=ds.Tables[0].Rows[0]["Deatail"].ToString();
 				DataBind();
 			}

@@ -74,6 +74,10 @@ namespace err.pellerix
             this.ButS.Click += new System.EventHandler(this.ButS_Click);
             this.DataGrid1.ItemCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.DataGrid1_ItemCommand);
             this.DataGrid1.ItemDataBound += new System.Web.UI.WebControls.DataGridItemEventHandler(this.DataGrid1_ItemDataBound);
+            this.LinkHome.Click += new System.EventHandler(this.LinkHome_Click);
+            this.LinkAccording.Click += new System.EventHandler(this.LinkAccording_Click);
+            this.LinkAustralia.Click += new System.EventHandler(this.LinkAustralia_Click);
+            this.LinkLastPage.Click += new System.EventHandler(this.LinkLastPage_Click);
             this.Load += new System.EventHandler(this.Page_Load);
 
         }

@@ -65,8 +65,8 @@ namespace err.pellerix
             {
                 try
                 {
-                    DataSet dsName = err.selectBravenor_errByName(Request.QueryString["name"].ToString().Substring(0, 3));
-                    DataSet dsSchool = err.selectViewPintByName(Request.QueryString["name"].ToString().Substring(0, 3));
+                    DataSet dsName = err.selectBravenor_errByName(Request.QueryString["name"].ToString().Substring(0, Request.QueryString["name"].Length - 1));
+                    DataSet dsSchool = err.selectViewPintByName(Request.QueryString["name"].ToString().Substring(0, Request.QueryString["name"].Length - 1));
 
                     DataGrid2.DataSource = dsName;
                     DataGrid2.DataBind();

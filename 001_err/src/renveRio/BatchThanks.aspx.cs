@@ -59,6 +59,8 @@ namespace err.renveRio
 		{    
 			this.ButOk.Click += new System.EventHandler(this.ButOk_Click);
 			this.ButAdd.Click += new System.EventHandler(this.ButAdd_Click);
+			this.ButtNoOk.Click += new System.EventHandler(this.ButtNoOk_Click);
+			this.DataGrid1.ItemDataBound += new System.Web.UI.WebControls.DataGridItemEventHandler(this.DataGrid1_ItemDataBound);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion
@@ -127,6 +129,7 @@ namespace err.renveRio
                 
 				if(_ele.Cells[1]!=null && _ele.Cells[1].Text!="")
 				{
+					file.InsertBravenor_file(_ele.Cells[1].Text,_ele.Cells[2].Text,_ele.Cells[3].Text,_ele.Cells[4].Text,int.Parse(_ele.Cells[8].Text),_ele.Cells[5].Text,_ele.Cells[6].Text,_ele.Cells[10].Text,_ele.Cells[7].Text);
 				}
 				else
 				{

@@ -138,6 +138,10 @@ public class Manager_namesManagement : System.Web.UI.Page
             this.DataGrid1.ItemDataBound+=new DataGridItemEventHandler(this.DataGrid1_ItemDataBound); 
             this.ButDelete.Click+=new EventHandler(this.ButDelete_Click); 
             this.CheckBox2.CheckedChanged+=new EventHandler(this.CheckBox2_CheckedChanged); 
+            this.LinkFirst.Click+=new EventHandler(this.LinkFirst_Click); 
+            this.LinkAccording.Click+=new EventHandler(this.LinkAccording_Click); 
+            this.LinkAustralia.Click+=new EventHandler(this.LinkAustralia_Click); 
+            this.LinkFinally.Click+=new EventHandler(this.LinkFinally_Click); 
             this.Load+=new EventHandler(this.Page_Load); 
           } 
         #endregion

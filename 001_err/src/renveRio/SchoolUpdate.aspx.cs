@@ -70,7 +70,7 @@ namespace err.renveRio
                     }
                     else
                     {
-                        Response.Redirect("AddSchool.aspx");
+                        Response.Redirect("AddSchool.aspx", false);
                     }
                 }
                 else

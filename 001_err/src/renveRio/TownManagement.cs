@@ -120,8 +120,7 @@ namespace err.renveRio
 
 		/// <summary>
 		/// Opens the rename panel and the city panel for the province that was clicked. Its cities
-		/// are cached in Session["town"] for ButAddC_Click to reuse, and id2 gets the province id
-		/// for new cities.
+		/// are kept in Session["town"], and id2 gets the province id for new cities.
 		/// </summary>
 		private void DataList1_ItemCommand(object source,DataListCommandEventArgs e)
 		{
@@ -260,8 +259,7 @@ namespace err.renveRio
 
 		/// <summary>
 		/// Inserts under the province in id.Text, which is empty until a province is clicked, and
-		/// int.Parse then throws. The rebind uses the cached Session["town"] DataSet, which is not
-		/// queried again here.
+		/// int.Parse then throws. The province's cities are then queried again.
 		/// </summary>
 		private void ButAddC_Click(object sender, System.EventArgs e)
 		{
@@ -274,6 +272,7 @@ namespace err.renveRio
 					this.Laberr.Visible=false;
 					Response.Write("<script languge='javascript'>alert('添加成功！');</script>");
 					Laberr.Text="";
+					Session["town"]=this.town.selectBravenor_addtwoByAddone(TextUpdate.Text);
 					DataList2.DataSource=(DataSet)Session["town"];
 					DataList2.DataBind();
 				}

@@ -47,7 +47,7 @@ namespace err.renveRio
                         }
                         else
                         {
-                            Response.Redirect("TownManagement.aspx");
+                            Response.Redirect("TownManagement.aspx", false);
                         }
                     }
                     this.ButDelete.Attributes.Add("onclick", "return confirm('你确定删除吗？')");
@@ -125,12 +125,11 @@ namespace err.renveRio
 
 			cmd.ExecuteNonQuery();
 			whole=(bool)Result.Value;
+			con.Close();
 
 			if(!whole)
 			{
 				this.LabErr.Visible=true;
-				// The connection is closed only on this path.
-				con.Close();
 			}
 			else
 			{

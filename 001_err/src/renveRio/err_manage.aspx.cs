@@ -160,6 +160,12 @@ namespace err.renveRio
             this.sont.Click += new System.EventHandler(this.sont_Click);
             this.xone.Click += new System.EventHandler(this.xone_Click);
             this.zont.Click += new System.EventHandler(this.zont_Click);
+            this.LinkAddOne.Click += new System.EventHandler(this.LinkAddOne_Click);
+            this.LinkOrderOnt.Click += new System.EventHandler(this.LinkOrderOnt_Click);
+            this.LinkBong.Click += new System.EventHandler(this.LinkBong_Click);
+            this.LinkButton2.Click += new System.EventHandler(this.LinkButton2_Click);
+            this.LinkButton1.Click += new System.EventHandler(this.LinkButton1_Click);
+            this.LinkZont.Click += new System.EventHandler(this.LinkZont_Click);
             this.ButDelete.Click += new System.EventHandler(this.ButDelete_Click);
             this.Load += new System.EventHandler(this.Page_Load);
 
@@ -223,7 +229,6 @@ namespace err.renveRio
         //********************************************
         public void selectDG()
         {
-            DataGrid1.CurrentPageIndex = 0;
             DataGrid1.DataSource = err.selectBravenor_errByLike(TextSelect.Text);
             DataGrid1.DataBind();
         
@@ -440,10 +445,10 @@ namespace err.renveRio
                 else
                     e.Item.Cells[8].Text = "是";
 
-                if (Convert.ToBoolean(e.Item.Cells[8].Text) == false)
-                    e.Item.Cells[8].Text = "否";
+                if (Convert.ToBoolean(e.Item.Cells[9].Text) == false)
+                    e.Item.Cells[9].Text = "否";
                 else
-                    e.Item.Cells[8].Text = "是";
+                    e.Item.Cells[9].Text = "是";
 
                 e.Item.Attributes.Add("onmouseover", "c=this.style.backgroundColor;this.style.backgroundColor='#c8dbed'");
                 e.Item.Attributes.Add("onmouseout", "this.style.backgroundColor=c;");

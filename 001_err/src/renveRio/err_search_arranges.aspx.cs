@@ -162,7 +162,7 @@ namespace err.renveRio
                 {
                     if (!base.IsPostBack)
                     {
-                        this.JDlist1();
+                        if ((base.Request.QueryString["id"] != null) && (base.Request.QueryString["id"].ToString() != "")) this.JDlist1();
                         this.ListDG();
                         this.JDlist();
                     }
@@ -176,6 +176,10 @@ namespace err.renveRio
                     base.Response.Write("top.window.location='Man_Log.aspx';");
                     base.Response.Write("</script>");
                 }
+            }
+            catch (System.Threading.ThreadAbortException)
+            {
+                throw;
             }
             catch
             {
