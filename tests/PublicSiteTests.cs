@@ -107,17 +107,17 @@ public class PublicSiteTests
 	public void RepairListsAndOneRequest()
 	{
 		var b = SignedIn(out _);
-		var title = Browser.Unique("列表报修");
-		FileRequest(b, title);
 		var v = new Browser();
 		foreach (var (key, label) in new[] { ("y1", "有回复的报修"), ("c1", "已处理的报修"), ("w1", "未处理的报修"), ("z", "查看所有") })
 		{
 			v.Get("/galriVo/RepairMaster.aspx?errText=" + key);
 			Assert.Equal(label, v.Doc.GetElementById("Label1").TextContent);
 		}
-		// Ten a page: eleven requests at least make a second page.
-		for (var i = int.Parse(Regex.Match(v.Doc.GetElementById("gy").TextContent, @"\d+").Value); i <= 10; i++)
+		// Ten a page: eleven requests at least make a second page; the newest comes first.
+		for (var i = int.Parse(Regex.Match(v.Doc.GetElementById("gy").TextContent, @"\d+").Value); i < 10; i++)
 			FileRequest(b, Browser.Unique("分页报修"));
+		var title = Browser.Unique("列表报修");
+		FileRequest(b, title);
 		v.Get("/galriVo/RepairMaster.aspx?errText=z");
 		Click(v, "最后一页");
 		Assert.False(v.Doc.GetElementById("myjr").TextContent.StartsWith("1/"));
