@@ -107,6 +107,7 @@ public class PublicSiteTests
 	public void RepairListsAndOneRequest()
 	{
 		var b = SignedIn(out _);
+		FileRequest(b, Browser.Unique("分页报修"));
 		var v = new Browser();
 		foreach (var (key, label) in new[] { ("y1", "有回复的报修"), ("c1", "已处理的报修"), ("w1", "未处理的报修"), ("z", "查看所有") })
 		{

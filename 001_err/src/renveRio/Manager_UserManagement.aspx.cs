@@ -29,9 +29,12 @@ namespace err.renveRio
 				Response.End();
 			}
 		}
-		public void DataGridDataSource()//意义：所有社区的住户
+		public void DataGridDataSource()//意义：管理员看所有社区的住户，其他人看本社区的住户（UserManagement.aspx）
 		{
-			DataGrid1.DataSource=file.selectBravenor_fileByQuan();
+			if(Session["adminClass"].ToString()=="管理员")
+				DataGrid1.DataSource=file.selectBravenor_fileByQuan();
+			else
+				DataGrid1.DataSource=file.selectBravenor_fileBySchool(Session["schoolname"].ToString());
 			DataGrid1.DataBind();
 		}
 

@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="UserManagement.aspx.cs" AutoEventWireup="false" Inherits="err.renveRio.UserManagement" %>
+<%@ Page language="c#" Codebehind="Manager_UserManagement.aspx.cs" AutoEventWireup="false" Inherits="err.renveRio.Manager_UserManagement" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>
