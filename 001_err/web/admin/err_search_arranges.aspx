@@ -1,4 +1,4 @@
-<%@ Page language="c#" Codebehind="err_search_arranges.aspx.cs" AutoEventWireup="false" ClientIDMode="AutoID" Inherits="err.renveRio.err_search_arranges" %>
+<%@ Page language="c#" Codebehind="err_search_arranges.aspx.cs" AutoEventWireup="false" Inherits="err.renveRio.err_search_arranges" %>
 <!DOCTYPE HTML PUBLIC "-//W3C//DTD HTML 4.0 Transitional//EN" >
 <HTML>
 	<HEAD>

@@ -14,7 +14,7 @@
 						<ItemTemplate>
 							<asp:Label id="LaId" runat="server" Visible="False" Text='<%# DataBinder.Eval(Container.DataItem, "id") %>'></asp:Label>
 							<b><%# DataBinder.Eval(Container.DataItem, "type") %></b>
-							<asp:CheckBoxList id="CheckBoxList1" runat="server" RepeatDirection="Horizontal" ClientIDMode="AutoID"></asp:CheckBoxList>
+							<asp:CheckBoxList id="CheckBoxList1" runat="server" RepeatDirection="Horizontal"></asp:CheckBoxList>
 						</ItemTemplate>
 					</asp:DataList></td></tr>
 				<tr><td>预约时间：</td><td>
