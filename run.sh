@@ -49,7 +49,8 @@ start() {
 	waitport "$SQLSERVER_PORT"
 	if ! su postgres -c "psql -qtAc \"select 1 from pg_database where datname='bxxt'\"" | grep -q 1; then
 		su postgres -c "createdb -O sa bxxt"
-		"$top/stubs/osql" -U sa -P sa -S. -d bxxt -i "$web/bxxt.sql"
+		"$top/stubs/osql" -U sa -P sa -S. -d bxxt -i "$web/bxxt.sql" > "$run/bxxt.log" ||
+			{ cat "$run/bxxt.log"; su postgres -c "dropdb bxxt"; exit 1; }
 	fi
 	if ! alive fastcgi; then
 		nohup fastcgi-mono-server4 --applications=/:"$web" --socket=tcp:127.0.0.1:9000 > "$run/fastcgi.log" 2>&1 &

@@ -14,25 +14,11 @@ public class BackOfficeTests2
 		return b;
 	}
 
-	// A signed-in resident (dorm 9#room) who has filed one request through galriVo/myrepair.aspx.
+	// A signed-in resident (dorm 1#room) who has filed one request through galriVo/myrepair.aspx.
 	static Browser Filed(string title, out string name, string room = "101")
 	{
-		var r = new Browser();
-		name = Browser.Unique("r");
-		var admin = Admin();
-		admin.Get("UserAdd.aspx");
-		admin.Post("Btnadd", new() { ["TextName"] = "住户" + name, ["TextBox1"] = Resident.IdNumber(name), ["TextDorm1"] = "9", ["TextDorm2"] = room });
-		r.Get("galriVo/reg.aspx");
-		r.Post("ButReg", new()
-		{
-			["TextUid"] = name, ["TextPwd"] = "pw1", ["TextPwd2"] = "pw1", ["TextEmail"] = name + "@x.cn",
-			["TextName"] = "住户" + name, ["TextNumder"] = Resident.IdNumber(name), ["TextBox2"] = "9", ["TextBox3"] = room
-		});
-		Resident.SignIn(r, name, "pw1");
-		r.Get("galriVo/myrepair.aspx");
-		var box = r.Doc.QuerySelector("input[type=checkbox]").GetAttribute("name");
-		r.Post(null, new() { ["ImageButton1.x"] = "5", ["ImageButton1.y"] = "5", [box] = "on", ["ddlmonth"] = "5", ["ddlday"] = "20", ["ddlshi"] = "9", ["TextBox1"] = title, ["content1"] = "水管坏了" });
-		Assert.Contains("报修添加成功！", r.Html);
+		var r = Resident.SignedIn(out name, room);
+		Resident.File(r, title);
 		return r;
 	}
 

@@ -6,16 +6,6 @@ namespace tests;
 
 public class PublicSiteTests
 {
-	const string Pwd = "pw123";
-
-	static Browser SignedIn(out string name)
-	{
-		var b = new Browser();
-		name = Browser.Unique("r");
-		Resident.Register(b, name, Pwd);
-		Resident.SignIn(b, name, Pwd);
-		return b;
-	}
 
 	// Clicks a LinkButton or grid button by its text (the exact text first): posts back its target.
 	static string Click(Browser b, string text)
@@ -27,40 +17,33 @@ public class PublicSiteTests
 
 	static string Href(Browser b, string text) => b.Doc.QuerySelectorAll("a").First(a => a.TextContent.Trim() == text).GetAttribute("href");
 
-	// A repair request, filed on the resident's galriVo/myrepair.aspx.
-	static void FileRequest(Browser b, string title)
-	{
-		b.Get("/galriVo/myrepair.aspx");
-		b.Post(null, new() { ["TextBox1"] = title, ["content1"] = "厨房水管漏水", ["ImageButton1.x"] = "5", ["ImageButton1.y"] = "5" });
-	}
-
 	[Fact]
 	public void Register()
 	{
 		var b = new Browser();
 		var name = Browser.Unique("r");
-		Assert.Contains("alert('注册成功，请登录')", Resident.Register(b, name, Pwd));
+		Assert.Contains("alert('注册成功，请登录')", Resident.Register(b, name, Resident.Pwd));
 		b.Get("/galriVo/reg.aspx");
-		b.Post("ButReg", new() { ["TextUid"] = name + "b", ["TextPwd"] = Pwd, ["TextPwd2"] = Pwd, ["TextEmail"] = name + "@x.cn", ["TextName"] = "张三", ["TextNumder"] = Resident.IdNumber(name) });
+		b.Post("ButReg", new() { ["TextUid"] = name + "b", ["TextPwd"] = Resident.Pwd, ["TextPwd2"] = Resident.Pwd, ["TextEmail"] = name + "@x.cn", ["TextName"] = "张三", ["TextNumder"] = Resident.IdNumber(name) });
 		Assert.Contains("alert('该邮箱已被注册')", b.Html);
 	}
 
 	[Fact]
 	public void SignInAndOut()
 	{
-		var b = SignedIn(out var name);
+		var b = Resident.SignedIn(out var name);
 		Assert.Equal(name, b.Doc.QuerySelector("[id$=Label2]").TextContent);
 		Assert.StartsWith("galriVo/news.aspx?id=", Href(b, "通知公告"));
 		b.Get("/galriVo/announce.aspx");
 		Click(b, "退出");
 		Assert.NotNull(b.Doc.QuerySelector("input[name$=txtUserName]"));
 		b.Get("/galriVo/announce.aspx");
-		b.Post(Resident.Field(b, "btnLogin"), new() { [Resident.Field(b, "txtUserName")] = name, [Resident.Field(b, "txtPwd")] = Pwd });
+		b.Post(Resident.Field(b, "btnLogin"), new() { [Resident.Field(b, "txtUserName")] = name, [Resident.Field(b, "txtPwd")] = Resident.Pwd });
 		Assert.Equal("/index.aspx", b.Url.AbsolutePath);
 		Click(b, "退出");
 		Assert.Null(b.Doc.QuerySelector("[id$=Label2]"));
 		b.Get("/GLOBAL/tree.aspx");
-		b.Post("btnLogin", new() { ["txtUserName"] = name, ["txtPwd"] = Pwd });
+		b.Post("btnLogin", new() { ["txtUserName"] = name, ["txtPwd"] = Resident.Pwd });
 		Assert.Contains("top.window.location='../index.aspx'", b.Html);
 		Assert.StartsWith("../galriVo/news.aspx?id=", Href(b, "通知公告"));
 	}
@@ -72,9 +55,9 @@ public class PublicSiteTests
 		v.Get("/index.aspx");
 		Assert.Contains("欢迎光临物业报修系统", v.Html);
 		Assert.DoesNotContain("最新报修", v.Html);
-		var b = SignedIn(out var name);
+		var b = Resident.SignedIn(out var name);
 		var title = Browser.Unique("首页报修");
-		FileRequest(b, title);
+		Resident.File(b, title);
 		b.Get("/index.aspx");
 		Assert.Contains("最新新闻", b.Html);
 		Click(b, title);
@@ -89,7 +72,7 @@ public class PublicSiteTests
 	[Fact]
 	public void NewsListAndItem()
 	{
-		var b = SignedIn(out _);
+		var b = Resident.SignedIn(out _);
 		var type = b.Doc.QuerySelector("#DataGrid1 a[id*=LinkButton2]").TextContent;
 		var title = b.Doc.QuerySelector("#DataGrid1 a[id*=lbtnTitle]").TextContent;
 		Click(b, title);
@@ -106,8 +89,8 @@ public class PublicSiteTests
 	[Fact]
 	public void RepairListsAndOneRequest()
 	{
-		var b = SignedIn(out _);
-		FileRequest(b, Browser.Unique("分页报修"));
+		var b = Resident.SignedIn(out _);
+		Resident.File(b, Browser.Unique("分页报修"));
 		var v = new Browser();
 		foreach (var (key, label) in new[] { ("y1", "有回复的报修"), ("c1", "已处理的报修"), ("w1", "未处理的报修"), ("z", "查看所有") })
 		{
@@ -116,9 +99,9 @@ public class PublicSiteTests
 		}
 		// Ten a page: eleven requests at least make a second page; the newest comes first.
 		for (var i = int.Parse(Regex.Match(v.Doc.GetElementById("gy").TextContent, @"\d+").Value); i < 10; i++)
-			FileRequest(b, Browser.Unique("分页报修"));
+			Resident.File(b, Browser.Unique("分页报修"));
 		var title = Browser.Unique("列表报修");
-		FileRequest(b, title);
+		Resident.File(b, title);
 		v.Get("/galriVo/RepairMaster.aspx?errText=z");
 		Click(v, "最后一页");
 		Assert.False(v.Doc.GetElementById("myjr").TextContent.StartsWith("1/"));
@@ -126,7 +109,7 @@ public class PublicSiteTests
 		Assert.StartsWith("1/", v.Doc.GetElementById("myjr").TextContent);
 		Click(v, title);
 		Assert.Equal("/galriVo/myrepair_show.aspx", v.Url.AbsolutePath);
-		Assert.Contains("厨房水管漏水", v.Html);
+		Assert.Contains("水管坏了", v.Html);
 		Click(v, "返回");
 		Assert.Equal("?errText=z", v.Url.Query);
 	}
@@ -181,7 +164,7 @@ public class PublicSiteTests
 		var b = new Browser();
 		b.Get("/galriVo/reg.aspx");
 		var name = Browser.Unique("r");
-		b.Post("ButReg", new() { ["TextUid"] = name, ["TextPwd"] = Pwd, ["TextPwd2"] = Pwd, ["TextEmail"] = name + "@x.cn", ["TextName"] = "张三", ["TextNumder"] = "NO" + name });
+		b.Post("ButReg", new() { ["TextUid"] = name, ["TextPwd"] = Resident.Pwd, ["TextPwd2"] = Resident.Pwd, ["TextEmail"] = name + "@x.cn", ["TextName"] = "张三", ["TextNumder"] = "NO" + name });
 		Assert.Contains("alert('证件号码不在住户档案中，请与物业联系')", b.Html);
 	}
 }

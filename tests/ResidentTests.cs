@@ -6,16 +6,6 @@ namespace tests;
 
 public class ResidentTests
 {
-	const string Pwd = "pw123";
-
-	static Browser SignedIn(out string name)
-	{
-		var b = new Browser();
-		name = Browser.Unique("r");
-		Resident.Register(b, name, Pwd);
-		Resident.SignIn(b, name, Pwd);
-		return b;
-	}
 
 	// The postback target of the link (in a grid row) whose row holds the given text.
 	static string RowLink(Browser b, string rowText, string linkText) =>
@@ -33,10 +23,7 @@ public class ResidentTests
 	// Files a request with the first fault kind through myrepair.aspx; returns its id from mynote.aspx.
 	static string File(Browser b, string title)
 	{
-		b.Get(Browser.Root + "galriVo/myrepair.aspx");
-		var box = b.Doc.QuerySelector("input[type=checkbox]");
-		b.Post(null, Click("ImageButton1", new() { [box.GetAttribute("name")] = box.GetAttribute("value"), ["ddlmonth"] = "5", ["ddlday"] = "20", ["ddlshi"] = "9", ["TextBox1"] = title, ["content1"] = "水管坏了" }));
-		Assert.Contains("报修添加成功！", b.Html);
+		Resident.File(b, title);
 		b.Get("mynote.aspx");
 		return Regex.Match(b.Doc.QuerySelectorAll("a").First(a => a.TextContent.Contains(title)).GetAttribute("href"), @"id=(\d+)").Groups[1].Value;
 	}
@@ -44,7 +31,7 @@ public class ResidentTests
 	[Fact]
 	public void FileARequestAndSeeItInMynote()
 	{
-		var b = SignedIn(out _);
+		var b = Resident.SignedIn(out _);
 		var title = Browser.Unique("报修");
 		var id = File(b, title);
 		Assert.Contains("否", b.Doc.QuerySelectorAll("tr").First(r => r.TextContent.Contains(title)).TextContent);
@@ -57,7 +44,7 @@ public class ResidentTests
 	[Fact]
 	public void ChangeAndDeleteARequest()
 	{
-		var b = SignedIn(out _);
+		var b = Resident.SignedIn(out _);
 		var id = File(b, Browser.Unique("旧"));
 		var title = Browser.Unique("新");
 		b.Get("myrepair_modi.aspx?id=" + id);
@@ -78,7 +65,7 @@ public class ResidentTests
 	[Fact]
 	public void ReplyToARequest()
 	{
-		var b = SignedIn(out var name);
+		var b = Resident.SignedIn(out var name);
 		var title = Browser.Unique("回复");
 		File(b, title);
 		b.Post(RowLink(b, title, "查看"), target: true);
@@ -96,7 +83,7 @@ public class ResidentTests
 	[Fact]
 	public void PostListViewChangeAndDeleteAMessage()
 	{
-		var b = SignedIn(out _);
+		var b = Resident.SignedIn(out _);
 		var text = Browser.Unique("楼道灯坏了");
 		b.Get("galriVo/AddFroum.aspx");
 		b.Post(null, Click("ImageButton1", new() { ["Other"] = text }));
@@ -119,9 +106,9 @@ public class ResidentTests
 	[Fact]
 	public void ChangePassword()
 	{
-		var b = SignedIn(out var name);
+		var b = Resident.SignedIn(out var name);
 		b.Get("galriVo/updatePwd.aspx");
-		b.Post("ButOK", new() { ["TextPwd"] = Pwd, ["TextNewsPwd"] = "new456", ["TextNewPwd"] = "new456" });
+		b.Post("ButOK", new() { ["TextPwd"] = Resident.Pwd, ["TextNewsPwd"] = "new456", ["TextNewPwd"] = "new456" });
 		Assert.EndsWith("news.aspx", b.Url.AbsolutePath);
 		var c = new Browser();
 		Resident.SignIn(c, name, "new456");
@@ -132,9 +119,9 @@ public class ResidentTests
 	[Fact]
 	public void ChangeDorm()
 	{
-		var b = SignedIn(out var name);
+		var b = Resident.SignedIn(out var name);
 		b.Get("galriVo/updatePwd.aspx");
-		b.Post("Button1OK", new() { ["TextBoxUser"] = name, ["TextBox2"] = Pwd, ["TextBox3"] = "7", ["TextBox4"] = "702" });
+		b.Post("Button1OK", new() { ["TextBoxUser"] = name, ["TextBox2"] = Resident.Pwd, ["TextBox3"] = "7", ["TextBox4"] = "702" });
 		Assert.Contains("修改成功！", b.Html);
 		b.Get("AddFroum.aspx");
 		Assert.Equal("7#702", b.Doc.GetElementById("Label1").TextContent);
@@ -143,7 +130,7 @@ public class ResidentTests
 	[Fact]
 	public void ChangeProfile()
 	{
-		var b = SignedIn(out var name);
+		var b = Resident.SignedIn(out var name);
 		b.Get("galriVo/updatereg.aspx");
 		Assert.Equal(name, b.Doc.GetElementById("TextUid").GetAttribute("value"));
 		b.Post("ButUpdate", new() { ["TextName"] = "新名" + name, ["TextNumder"] = Resident.IdNumber(name), ["TextBox2"] = "8", ["TextBox3"] = "808" });
@@ -165,7 +152,7 @@ public class ResidentTests
 	[Fact]
 	public void EmptyMessageIsRefused()
 	{
-		var b = SignedIn(out _);
+		var b = Resident.SignedIn(out _);
 		b.Get("galriVo/AddFroum.aspx");
 		b.Post(null, Click("ImageButton1", new() { ["Other"] = "" }));
 		Assert.Contains("alert('请填写完整')", b.Html);
@@ -176,7 +163,7 @@ public class ResidentTests
 	[Fact]
 	public void WrongOldPasswordIsRefused()
 	{
-		var b = SignedIn(out _);
+		var b = Resident.SignedIn(out _);
 		b.Get("galriVo/updatePwd.aspx");
 		b.Post("ButOK", new() { ["TextPwd"] = "wrong", ["TextNewsPwd"] = "x1", ["TextNewPwd"] = "x1" });
 		Assert.Equal("请确认你输入的原始密码", b.Doc.GetElementById("err").TextContent);
