@@ -20,7 +20,6 @@ install() {
 	[ -f /usr/lib/mono/4.5/System.Web.dll ] || need="$need libmono-system-web4.0-cil"
 	command -v fastcgi-mono-server4 >/dev/null || need="$need mono-fastcgi-server4"
 	command -v nginx >/dev/null || need="$need nginx-light"
-	[ -e /usr/lib/libgdiplus.so ] || [ -e /usr/lib/x86_64-linux-gnu/libgdiplus.so.0 ] || need="$need libgdiplus"
 	command -v pg_ctlcluster >/dev/null || need="$need postgresql"
 	if [ -n "$need" ]; then
 		apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $need >/dev/null

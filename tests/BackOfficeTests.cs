@@ -1,6 +1,5 @@
 // The back office, part 1 (jobs 12-16): sign in and the menu, communities, sections, managers,
 // provinces and cities, residents, and the refusals these pages make.
-using System.Net.Http;
 using System.Text;
 using System.Text.RegularExpressions;
 
