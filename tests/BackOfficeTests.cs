@@ -177,6 +177,18 @@ public class BackOfficeTests
 		var b = Admin("UserAdd.aspx");
 		b.Post("Btnadd", new() { ["TextName"] = name, ["TextDorm1"] = "3", ["TextDorm2"] = "201", ["TextBox1"] = "ID" + name, ["TextContact"] = "123" });
 		Assert.Equal("添加成功", b.Doc.GetElementById("LaErr").TextContent);
+		// A woman is filed; the form comes back with no sex ticked, and the next resident is filed from
+		// it: stored as 1 (女), as the code stores any state without 男 ticked.
+		string woman = Browser.Unique("女住户"), next = Browser.Unique("住户");
+		b.Post("Btnadd", new() { ["TextName"] = woman, ["sex"] = "RadioWman", ["TextBox1"] = "ID" + woman });
+		Assert.Null(b.Doc.QuerySelector("input[name=sex][checked]"));
+		b.Post("Btnadd", new() { ["TextName"] = next, ["TextBox1"] = "ID" + next });
+		Assert.Equal("添加成功", b.Doc.GetElementById("LaErr").TextContent);
+		b.Post("ButNoAdd");
+		Assert.Equal(System.Net.HttpStatusCode.OK, b.Status);
+		b.Get("Manager_UserManagement.aspx");
+		Assert.True(FindRow(b, next));
+		Assert.Contains(">女<", b.Doc.QuerySelectorAll("tr").Last(r => r.TextContent.Contains(next)).InnerHtml);
 		b.Get("Manager_UserManagement.aspx");
 		Assert.True(FindRow(b, name));
 		b.Post(Link(b, name, "修改"), target: true);

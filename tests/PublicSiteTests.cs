@@ -26,6 +26,10 @@ public class PublicSiteTests
 		b.Get("/galriVo/reg.aspx");
 		b.Post("ButReg", new() { ["TextUid"] = name + "b", ["TextPwd"] = Resident.Pwd, ["TextPwd2"] = Resident.Pwd, ["TextEmail"] = name + "@x.cn", ["TextName"] = "张三", ["TextNumder"] = Resident.IdNumber(name) });
 		Assert.Contains("alert('该邮箱已被注册')", b.Html);
+		// One account per ID number: a second account with the same number is refused and not added.
+		b.Post("ButReg", new() { ["TextUid"] = name + "b", ["TextPwd"] = Resident.Pwd, ["TextPwd2"] = Resident.Pwd, ["TextEmail"] = name + "b@x.cn", ["TextName"] = "张三", ["TextNumder"] = Resident.IdNumber(name) });
+		Assert.Contains("alert('该证件号码已被注册')", b.Html);
+		Assert.Contains("alert('用户名或者密码错误')", Resident.SignIn(new Browser(), name + "b", Resident.Pwd));
 	}
 
 	[Fact]

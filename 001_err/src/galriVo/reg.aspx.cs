@@ -118,6 +118,8 @@ namespace err.galriVo
 				Response.Write("<script languge='javascript'>alert('该邮箱已被注册');</script>");
 			else if(!file.selectjays_fileByjays_schoolid(number))
 				Response.Write("<script languge='javascript'>alert('证件号码不在住户档案中，请与物业联系');</script>");
+			else if(user.selectBbs_userByBravenor_schoolid(number).Tables[0].Rows.Count>0)
+				Response.Write("<script languge='javascript'>alert('该证件号码已被注册');</script>");
 			else if(user.addbbs_user(uid,DB.EncryptPassword(TextPwd.Text.Trim(),"MD5"),RadioMan.Checked?0:1,email,TextName.Text.Trim(),number,DropSchool.SelectedValue,TextBox2.Text+"#"+TextBox3.Text,DropProvince.SelectedValue,DropCity.SelectedValue))
 				Response.Write("<script languge='javascript'>alert('注册成功，请登录');window.location.href='../index.aspx'</script>");
 			else
