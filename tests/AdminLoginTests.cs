@@ -25,9 +25,17 @@ public class AdminLoginTests
 	{
 		var b = new Browser();
 		b.Get("admin/Man_Log.aspx");
+		b.Post("BuLog", new() { ["uidText"] = "admin", ["pwdText"] = "123", ["iemg"] = "" });
+		Assert.Contains("您的验证码输入错误！", b.Html);
 		b.SetCheckCode("1234");
 		b.Post("BuLog", new() { ["uidText"] = "admin", ["pwdText"] = "123", ["iemg"] = "9999" });
 		Assert.Contains("您的验证码输入错误！", b.Html);
 		Assert.EndsWith("Man_Log.aspx", b.Url.AbsolutePath);
+		// A code serves one try: after a wrong password it no longer passes.
+		b.SetCheckCode("1234");
+		b.Post("BuLog", new() { ["uidText"] = "admin", ["pwdText"] = "bad", ["iemg"] = "1234" });
+		Assert.Contains("您输入的用户名与密码错误！", b.Html);
+		b.Post("BuLog", new() { ["uidText"] = "admin", ["pwdText"] = "123", ["iemg"] = "1234" });
+		Assert.Contains("您的验证码输入错误！", b.Html);
 	}
 }

@@ -28,9 +28,10 @@ public class BackOfficeTests
 	{
 		for (var seen = new HashSet<string>(); !b.Html.Contains(text);)
 		{
-			var next = b.Doc.QuerySelectorAll("tr td span").Select(s => s.ParentElement.QuerySelectorAll("a")
-				.FirstOrDefault(a => int.TryParse(a.TextContent, out var n) && n == int.Parse(s.TextContent) + 1)).FirstOrDefault(a => a != null);
-			if (next == null || !seen.Add(next.TextContent)) return false;
+			// The pager's link after its current page: the next number, or "..." past the tenth page.
+			var next = b.Doc.QuerySelectorAll("tr td span").Where(s => int.TryParse(s.TextContent, out _)).Select(s => s.NextElementSibling)
+				.FirstOrDefault(a => a?.LocalName == "a" && (a.TextContent == "..." || int.TryParse(a.TextContent, out _)));
+			if (next == null || !seen.Add(next.PreviousElementSibling.TextContent)) return false;
 			b.Post(Regex.Match(next.GetAttribute("href"), @"__doPostBack\('([^']+)'").Groups[1].Value, target: true);
 		}
 		return true;
@@ -62,6 +63,7 @@ public class BackOfficeTests
 	public void SignOutEndsTheSession()
 	{
 		var b = Admin("WebForm1.aspx");
+		b.PostExpired("LinkButton1", target: true);
 		b.Post("LinkButton1", target: true);
 		Assert.Contains("top.window.location='Man_Log.aspx'", b.Html);
 		b.Get("AddSchool.aspx");
@@ -78,6 +80,11 @@ public class BackOfficeTests
 		Assert.Contains("添加成功", b.Html);
 		b.Post(Link(b, name, "修改"), target: true);
 		Assert.Equal(name, b.Doc.GetElementById("TextUpdateName").GetAttribute("value"));
+		b.Post("ButUpdateSehool");
+		b.Post("ButUpdate");
+		Assert.Contains("修改成功", b.Html);
+		b.Get("AddSchool.aspx");
+		b.Post(Link(b, name, "修改"), target: true);
 		b.Post("ButUpdateSehool");
 		b.Post("ButUpdate", new() { ["TextUpdateName"] = name + "改", ["TextUpdateText"] = "新备注" });
 		Assert.Contains("修改成功", b.Html);
@@ -147,6 +154,10 @@ public class BackOfficeTests
 		var b = Admin("TownManagement.aspx");
 		b.Post("LinkAdd", target: true);
 		b.Post("BuAdd", new() { ["TextAdd"] = prov });
+		var u = Admin("UserAdd.aspx");
+		u.Post("DropAdd1", new() { ["DropAdd1"] = u.Doc.QuerySelectorAll("#DropAdd1 option").First(o => o.TextContent == prov).GetAttribute("value") }, target: true);
+		Assert.Equal(System.Net.HttpStatusCode.OK, u.Status);
+		Assert.Empty(u.Doc.QuerySelectorAll("#DropAdd2 option"));
 		b.Post(Link(b, prov, prov), target: true);
 		b.Post("ButAddC", new() { ["TextADDC"] = city });
 		Assert.Contains("添加成功", b.Html);
@@ -193,6 +204,7 @@ public class BackOfficeTests
 		Assert.True(FindRow(b, name));
 		b.Post(Link(b, name, "修改"), target: true);
 		Assert.Equal("201", b.Doc.GetElementById("TextDorm2").GetAttribute("value"));
+		b.PostExpired("Btnadd");
 		b.Post("Btnadd", new() { ["TextName"] = name + "改" });
 		Assert.Contains("修改成功", b.Html);
 		b.Get("Manager_UserManagement.aspx");

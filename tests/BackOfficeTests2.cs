@@ -67,6 +67,7 @@ public class BackOfficeTests2
 		b.Post("DropDownList1", new() { ["DropDownList1"] = "4" }, target: true);
 		Assert.Contains(title, b.Html);
 		b.Post("ButSelect", new() { ["TextSelect"] = title });
+		b.PostExpired("ButDelete", new() { [Box(b, title)] = "on" });
 		b.Post("Button20", new() { [Box(b, title)] = "on" });
 		Assert.DoesNotContain(title, Grid(b));
 	}
@@ -191,6 +192,7 @@ public class BackOfficeTests2
 		b.Post("CheckBox2", new() { ["CheckBox2"] = "on" }, target: true);
 		Assert.All(b.Doc.QuerySelectorAll("#DataGrid1 input"), c => Assert.True(c.HasAttribute("checked")));
 		b.Post("CheckBox2", new() { ["CheckBox2"] = null }, target: true);
+		b.PostExpired("ButDelete");
 		b.Post("ButDelete", b.Doc.QuerySelectorAll("#DataGrid1 tr").Where(r => r.TextContent.Contains(tag))
 			.ToDictionary(r => r.QuerySelector("input").GetAttribute("name"), r => "on"));
 		b.Post(Target(Row(b, tag + "-0"), "删除"), target: true);
@@ -224,6 +226,7 @@ public class BackOfficeTests2
 		b.Post(Target(Row(b, text), "回复"), target: true);
 		Assert.Equal(text, b.Doc.GetElementById("TextFroum").TextContent);
 		Assert.Equal("", b.Doc.GetElementById("TextReply").TextContent);
+		b.PostExpired("ButOk", new() { ["TextReply"] = "过期" });
 		b.Post("ButOk", new() { ["TextReply"] = "已安排保洁" });
 		Assert.EndsWith("FroumManagement.aspx", b.Url.AbsolutePath);
 		Assert.Contains("是", Row(b, text).Children[5].TextContent);
@@ -278,6 +281,7 @@ public class BackOfficeTests2
 		var b = Admin();
 		b.Get("err_print.aspx");
 		b.Post("ButSelect", new() { ["TextSelect"] = room });
+		b.PostExpired("ButSelect", new() { ["TextSelect"] = room });
 		var row = Row(b, name);
 		Assert.Equal("1", row.Children[3].TextContent);
 		Assert.Single(b.Doc.QuerySelectorAll("a").Where(a => a.TextContent == "打印"));
@@ -311,11 +315,13 @@ public class BackOfficeTests2
 		b.Post("ButSelect", new() { ["TextSelect"] = name });
 		b.Get(Href(Row(b, name), "修改"));
 		Assert.Equal("王五", b.Doc.GetElementById("txtLinkMan").GetAttribute("value"));
+		b.PostExpired("btnEdit");
 		b.Post("btnEdit", new() { ["txtTitle"] = name + "改" });
 		Assert.Contains("修改成功！", b.Html);
 		b.Get("Diniroom_Manage.aspx");
 		b.Post("ButSelect", new() { ["TextSelect"] = name + "改" });
 		Assert.Contains("王五", Row(b, name).TextContent);
+		b.PostExpired("btnDel", new() { [Box(b, name)] = "on" });
 		b.Post("btnDel", new() { [Box(b, name)] = "on" });
 		Assert.DoesNotContain(name, Grid(b));
 	}
@@ -334,12 +340,23 @@ public class BackOfficeTests2
 		b.Post("LBtnFirst", target: true);
 		Assert.Single(b.Doc.QuerySelectorAll("a").Where(a => a.TextContent.StartsWith(name)));
 		b.Get(Href(Row(b, name), "修改"));
+		b.PostExpired("btnEdit");
 		b.Post("btnEdit", new() { ["txtPhone"] = "0591-9999" });
 		Assert.Contains("修改成功！", b.Html);
 		b.Get("Company_Manage.aspx");
 		b.Post("ButSelect", new() { ["TextSelect"] = name });
 		Assert.Contains("0591-9999", b.Html);
-		b.Post("btnDel", Row(b, name).ParentElement.QuerySelectorAll("input[type=checkbox]").ToDictionary(c => c.GetAttribute("name"), c => "on"));
+		// Ten more make a second page; deleting all of it goes back to the first.
+		b.Get("add_company.aspx?Flag=2");
+		for (var i = 0; i < 10; i++)
+			b.Post("btnAdd", Place(name + "丙" + i));
+		b.Get("Company_Manage.aspx");
+		b.Post("ButSelect", new() { ["TextSelect"] = name });
+		b.Post("lbtnLast", target: true);
+		Dictionary<string, string> All() => b.Doc.QuerySelectorAll("#DataGrid1 input[type=checkbox]").ToDictionary(c => c.GetAttribute("name"), c => "on");
+		b.Post("btnDel", All());
+		Assert.Equal(10, All().Count);
+		b.Post("btnDel", All());
 		Assert.DoesNotContain(name, Grid(b));
 	}
 

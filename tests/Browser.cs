@@ -23,6 +23,17 @@ public class Browser
 		http = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() }) { Timeout = TimeSpan.FromSeconds(120) };
 	}
 
+	// Posts the page in hand as it would be after its session expired (from a browser without cookies):
+	// the page must stop at its sign-in script, running no handler and rendering nothing of itself.
+	public void PostExpired(string button, Dictionary<string, string> fields = null, string script = "window.location='Man_Log.aspx'", bool target = false)
+	{
+		var expired = new Browser { Url = Url, Doc = Doc };
+		expired.Post(button, fields, target);
+		Assert.Contains(script, expired.Html);
+		Assert.DoesNotContain("__VIEWSTATE", expired.Html);
+		Assert.Equal(Url.AbsolutePath, expired.Url.AbsolutePath);
+	}
+
 	public string Get(string url) => Send(new HttpRequestMessage(HttpMethod.Get, new Uri(Url ?? new Uri(Root), url)));
 
 	public byte[] GetBytes(string url, out string contentType)

@@ -6,6 +6,7 @@ namespace tests;
 
 public class ResidentTests
 {
+	const string SignIn = "alert('请重新登入！')";
 
 	// The postback target of the link (in a grid row) whose row holds the given text.
 	static string RowLink(Browser b, string rowText, string linkText) =>
@@ -33,6 +34,8 @@ public class ResidentTests
 	{
 		var b = Resident.SignedIn(out _);
 		var title = Browser.Unique("报修");
+		b.Get("/galriVo/myrepair.aspx");
+		b.PostExpired(null, Click("ImageButton1", new() { ["TextBox1"] = title }), SignIn);
 		var id = File(b, title);
 		Assert.Contains("否", b.Doc.QuerySelectorAll("tr").First(r => r.TextContent.Contains(title)).TextContent);
 		b.Get("myrepair_modi.aspx?id=" + id);
@@ -54,6 +57,10 @@ public class ResidentTests
 		Assert.Contains(title, b.Html);
 		b.Get("myrepair_modi.aspx?id=" + id);
 		Assert.Contains("门锁坏了", b.Html);
+		b.PostExpired(null, Click("ImageButton2"), SignIn);
+		var other = Resident.SignedIn(out _);
+		other.Get("/galriVo/myrepair_modi.aspx?id=" + id);
+		Assert.DoesNotContain("门锁坏了", other.Html);
 		b.Post(null, Click("ImageButton2"));
 		Assert.Contains("删除成功", b.Html);
 		b.Post(null, Click("ImageButton1"));
@@ -68,10 +75,12 @@ public class ResidentTests
 		var b = Resident.SignedIn(out var name);
 		var title = Browser.Unique("回复");
 		File(b, title);
+		b.PostExpired(RowLink(b, title, "查看"), null, SignIn, true);
 		b.Post(RowLink(b, title, "查看"), target: true);
 		Assert.EndsWith("myrepair_show.aspx", b.Url.AbsolutePath);
 		var reply = Browser.Unique("已经好了");
 		b.Get("leaveword.aspx");
+		b.PostExpired("Button1", new() { ["content1"] = reply }, SignIn);
 		b.Post("Button1", new() { ["content1"] = reply });
 		Assert.Contains("提交留言成功", b.Html);
 		b.Get("myrepair_show.aspx");
@@ -86,19 +95,25 @@ public class ResidentTests
 		var b = Resident.SignedIn(out _);
 		var text = Browser.Unique("楼道灯坏了");
 		b.Get("galriVo/AddFroum.aspx");
+		b.PostExpired(null, Click("ImageButton1", new() { ["Other"] = text }), SignIn);
 		b.Post(null, Click("ImageButton1", new() { ["Other"] = text }));
 		Assert.Contains("添加成功", b.Html);
 		b.Get("ManagementForum.aspx");
 		b.Post(RowLink(b, text, text), target: true);
 		Assert.EndsWith("selectForum.aspx", b.Url.AbsolutePath);
 		Assert.Equal(text, b.Doc.GetElementById("ms").TextContent);
+		b.PostExpired("LinkButton3", null, SignIn, true);
 		b.Get("ManagementForum.aspx");
 		b.Get(b.Doc.QuerySelectorAll("tr").First(r => r.TextContent.Contains(text)).QuerySelectorAll("a").First(a => a.TextContent == "修改").GetAttribute("href"));
 		Assert.Equal(text, b.Doc.GetElementById("Other").TextContent);
+		var other = Resident.SignedIn(out _);
+		other.Get(b.Url.ToString());
+		Assert.DoesNotContain(text, other.Html);
 		var changed = text + "改";
 		b.Post(null, Click("ImageButton1", new() { ["Other"] = changed }));
 		Assert.Contains("修改成功！", b.Html);
 		b.Get("ManagementForum.aspx");
+		b.PostExpired(RowLink(b, changed, "删除"), null, SignIn, true);
 		b.Post(RowLink(b, changed, "删除"), target: true);
 		Assert.DoesNotContain(changed, b.Html);
 	}
@@ -133,6 +148,7 @@ public class ResidentTests
 		var b = Resident.SignedIn(out var name);
 		b.Get("galriVo/updatereg.aspx");
 		Assert.Equal(name, b.Doc.GetElementById("TextUid").GetAttribute("value"));
+		b.PostExpired("ButAcquisition", new() { ["TextNumder"] = Resident.IdNumber(name) }, SignIn);
 		b.Post("ButUpdate", new() { ["TextName"] = "新名" + name, ["TextNumder"] = Resident.IdNumber(name), ["TextBox2"] = "8", ["TextBox3"] = "808" });
 		b.Get("myrepair.aspx");
 		Assert.Equal("新名" + name, b.Doc.GetElementById("zname").TextContent);

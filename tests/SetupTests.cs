@@ -27,7 +27,7 @@ public class SetupTests
 		b.Post(null, new() { ["server"] = "127.0.0.1", ["uid"] = "sa", ["pwd"] = "p%w", ["dbname"] = db });
 		Assert.Contains("Win32Exception", b.Html);
 		var bat = File.ReadAllText(Path.Combine(Top, "001_err/web/bxxt.bat"));
-		Assert.Contains($"osql -U\"sa\" -P\"p%%w\" -S. -d\"{db}\" -i \"", bat);
+		Assert.Contains($"osql -U\"sa\" -P\"p%%w\" -S\"127.0.0.1\" -d\"{db}\" -i \"", bat);
 		Assert.Contains("bxxt.sql\"", bat);
 	}
 
@@ -39,7 +39,7 @@ public class SetupTests
 		var log = Run("bash", out var exit, $"{Top}/002_installDB/example.sh", target, db);
 		Assert.NotEqual(0, exit);
 		Assert.Contains("Access denied", log);
-		Assert.Contains($"-d\"{db}\" -i \"{target}/db.sql\"", File.ReadAllText(Path.Combine(target, "install.bat")));
+		Assert.Contains($"-S\"127.0.0.1\" -d\"{db}\" -i \"{target}/db.sql\"", File.ReadAllText(Path.Combine(target, "install.bat")));
 		var found = Run("su", out _, "postgres", "-c", $"psql -tAc \"select 1 from pg_database where datname='{db}'\"");
 		Assert.Equal("1", found.Trim());
 	}

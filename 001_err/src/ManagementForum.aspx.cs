@@ -35,7 +35,10 @@ namespace err
                 Feng();
             }
             else
+            {
                 Response.Write("<script languge=javascript'>alert('请重新登入！');window.location.href='../index.aspx'</script>");
+                Response.End();
+            }
         }
         public DataSet dg()
         {
@@ -185,6 +188,8 @@ namespace err
             try
             {
                 froum.DeleteFroumById(Int32.Parse(e.Item.Cells[0].Text));
+                if (DataGrid1.CurrentPageIndex > 0 && DataGrid1.CurrentPageIndex * DataGrid1.PageSize >= dg().Tables[0].Rows.Count)
+                    DataGrid1.CurrentPageIndex -= 1;
                 DataGridDataSouece();
             }
             catch (Exception b)

@@ -54,7 +54,7 @@ namespace err
 				@";uid=" + DBUserID + 
 				@";pwd=" + DBPassword +
 				@";";
-			UpdateBatFile(FileName,strUserID,strPassword,strDBName,strScriptPath);
+			UpdateBatFile(FileName,ServerName,strUserID,strPassword,strDBName,strScriptPath);
 			run(FileName);
 			this.HaveData();
 		}
@@ -150,6 +150,7 @@ namespace err
 		/// 更新bat文件的值
 		/// </summary>
 		private void UpdateBatFile(string FileName, 
+			string ServerName, 
 			string UserID, 
 			string Password, 
 			string DBName,
@@ -158,7 +159,7 @@ namespace err
 		{
 			StreamWriter sw = new StreamWriter(FileName,false,Encoding.Default,1024);
 			
-			sw.WriteLine(string.Format("osql -U{0} -P{1} -S. -d{2} -i {3}", BatArg(UserID), BatArg(Password), BatArg(DBName), BatArg(ScriptPath)));
+			sw.WriteLine(string.Format("osql -U{0} -P{1} -S{4} -d{2} -i {3}", BatArg(UserID), BatArg(Password), BatArg(DBName), BatArg(ScriptPath), BatArg(ServerName)));
 			// %0 代表当前的bat文件名称，del是删除该文件
 			sw.WriteLine("del %0");
 			 

@@ -89,6 +89,7 @@ namespace installDB
 
                 //创建批处理文件
                 UpdateBatFile(base.Context.Parameters["targetdir"]+"install.bat",
+                    base.Context.Parameters["server"],
                     base.Context.Parameters["user"],
                     base.Context.Parameters["pwd"],
                     base.Context.Parameters["dbname"],
@@ -139,12 +140,12 @@ namespace installDB
                 throw err ;
             }
         }
-        private void UpdateBatFile(string FileName,string UserID,string Password,string DBName,string ScriptPath)
+        private void UpdateBatFile(string FileName,string ServerName,string UserID,string Password,string DBName,string ScriptPath)
         {
             StreamWriter sw = new StreamWriter(FileName,false,Encoding.Default,1024);
-            // -S. targets the local default instance, and -i runs db.sql against the new database.
-            sw.WriteLine (string.Format("osql -U{0} -P{1} -S. -d{2} -i {3}",
-                QuoteBatchArg(UserID),QuoteBatchArg(Password),QuoteBatchArg(DBName),QuoteBatchArg(ScriptPath)));
+            // -S targets the server the database was created on, and -i runs db.sql against the new database.
+            sw.WriteLine (string.Format("osql -U{0} -P{1} -S{4} -d{2} -i {3}",
+                QuoteBatchArg(UserID),QuoteBatchArg(Password),QuoteBatchArg(DBName),QuoteBatchArg(ScriptPath),QuoteBatchArg(ServerName)));
             // %0 is the batch file's own path, so the file deletes itself after osql finishes.
             // This removes the file that holds the password in plain text.
             sw.WriteLine ("del %0");

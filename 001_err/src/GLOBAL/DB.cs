@@ -56,10 +56,11 @@ namespace err.GLOBAL
 			{
 				if(myConnection.State==ConnectionState.Closed)
 					myConnection.Open();
-				return myCommand.ExecuteReader();				
+				return myCommand.ExecuteReader(CommandBehavior.CloseConnection);				
 			}
 			catch(SqlException SqlExp )
 			{
+				myConnection.Close();
 				throw new Exception(SqlExp.Message);
 			}
 			finally
@@ -78,10 +79,11 @@ namespace err.GLOBAL
 			{
 				if(myConnection.State==ConnectionState.Closed)
 					myConnection.Open();
-				return myCommand.ExecuteReader();				
+				return myCommand.ExecuteReader(CommandBehavior.CloseConnection);				
 			}
 			catch(SqlException SqlExp )
 			{
+				myConnection.Close();
 				throw new Exception( SqlExp.Message);
 			}
 			finally

@@ -57,8 +57,14 @@ namespace err.cc
                 Value = Result
             };
             command.Parameters.Add(parameter10);
-            command.ExecuteNonQuery();
-            connection.Close();
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                connection.Close();
+            }
             bool result = (bool) parameter10.Value;
             command.Dispose();
             connection.Close();
@@ -74,52 +80,58 @@ namespace err.cc
                 CommandType = CommandType.StoredProcedure,
                 CommandText = "sp_EditDinigroom"
             };
-            SqlParameter parameter = new SqlParameter("@ID", SqlDbType.BigInt) {
-                Value = Convert.ToInt64(ID)
-            };
-            command.Parameters.Add(parameter);
-            SqlParameter parameter2 = new SqlParameter("@Name", SqlDbType.NVarChar, 200) {
-                Value = Name
-            };
-            command.Parameters.Add(parameter2);
-            SqlParameter parameter3 = new SqlParameter("@Deatail", SqlDbType.NText) {
-                Value = Deatail
-            };
-            command.Parameters.Add(parameter3);
-            SqlParameter parameter4 = new SqlParameter("@LinkMan", SqlDbType.NVarChar, 50) {
-                Value = LinkMan
-            };
-            command.Parameters.Add(parameter4);
-            SqlParameter parameter5 = new SqlParameter("@Phone", SqlDbType.NVarChar, 50) {
-                Value = Phone
-            };
-            command.Parameters.Add(parameter5);
-            SqlParameter parameter6 = new SqlParameter("@QQ", SqlDbType.Char, 20) {
-                Value = QQ
-            };
-            command.Parameters.Add(parameter6);
-            SqlParameter parameter7 = new SqlParameter("@Email", SqlDbType.NVarChar, 100) {
-                Value = Email
-            };
-            command.Parameters.Add(parameter7);
-            SqlParameter parameter8 = new SqlParameter("@Job", SqlDbType.NVarChar, 50) {
-                Value = Job
-            };
-            command.Parameters.Add(parameter8);
-            SqlParameter parameter9 = new SqlParameter("@Mobile", SqlDbType.NVarChar, 13) {
-                Value = Mobile
-            };
-            command.Parameters.Add(parameter9);
-            SqlParameter parameter10 = new SqlParameter("@Result", SqlDbType.Bit) {
-                Direction = ParameterDirection.Output,
-                Value = Result
-            };
-            command.Parameters.Add(parameter10);
-            command.ExecuteNonQuery();
-            bool result = (bool) parameter10.Value;
-            command.Dispose();
-            connection.Close();
-            return result;
+            try
+            {
+                SqlParameter parameter = new SqlParameter("@ID", SqlDbType.BigInt) {
+                    Value = Convert.ToInt64(ID)
+                };
+                command.Parameters.Add(parameter);
+                SqlParameter parameter2 = new SqlParameter("@Name", SqlDbType.NVarChar, 200) {
+                    Value = Name
+                };
+                command.Parameters.Add(parameter2);
+                SqlParameter parameter3 = new SqlParameter("@Deatail", SqlDbType.NText) {
+                    Value = Deatail
+                };
+                command.Parameters.Add(parameter3);
+                SqlParameter parameter4 = new SqlParameter("@LinkMan", SqlDbType.NVarChar, 50) {
+                    Value = LinkMan
+                };
+                command.Parameters.Add(parameter4);
+                SqlParameter parameter5 = new SqlParameter("@Phone", SqlDbType.NVarChar, 50) {
+                    Value = Phone
+                };
+                command.Parameters.Add(parameter5);
+                SqlParameter parameter6 = new SqlParameter("@QQ", SqlDbType.Char, 20) {
+                    Value = QQ
+                };
+                command.Parameters.Add(parameter6);
+                SqlParameter parameter7 = new SqlParameter("@Email", SqlDbType.NVarChar, 100) {
+                    Value = Email
+                };
+                command.Parameters.Add(parameter7);
+                SqlParameter parameter8 = new SqlParameter("@Job", SqlDbType.NVarChar, 50) {
+                    Value = Job
+                };
+                command.Parameters.Add(parameter8);
+                SqlParameter parameter9 = new SqlParameter("@Mobile", SqlDbType.NVarChar, 13) {
+                    Value = Mobile
+                };
+                command.Parameters.Add(parameter9);
+                SqlParameter parameter10 = new SqlParameter("@Result", SqlDbType.Bit) {
+                    Direction = ParameterDirection.Output,
+                    Value = Result
+                };
+                command.Parameters.Add(parameter10);
+                command.ExecuteNonQuery();
+                bool result = (bool) parameter10.Value;
+                command.Dispose();
+                return result;
+            }
+            finally
+            {
+                connection.Close();
+            }
         }
 
         public DataSet sp_GetCompany(string KeyWord, int Flag)
@@ -142,7 +154,14 @@ namespace err.cc
             SqlDataAdapter adapter = new SqlDataAdapter();
             DataSet dataSet = new DataSet();
             adapter.SelectCommand = command;
-            adapter.Fill(dataSet);
+            try
+            {
+                adapter.Fill(dataSet);
+            }
+            finally
+            {
+                connection.Close();
+            }
             return dataSet;
         }
 
@@ -150,7 +169,14 @@ namespace err.cc
         {
             SqlConnection connection = DB.creatCon();
             connection.Open();
-            new SqlCommand { Connection = connection, CommandText = "delete from Bravenor_Diningroom where ID='" + Convert.ToInt64(ID) + "'" }.ExecuteNonQuery();
+            try
+            {
+                new SqlCommand { Connection = connection, CommandText = "delete from Bravenor_Diningroom where ID='" + Convert.ToInt64(ID) + "'" }.ExecuteNonQuery();
+            }
+            finally
+            {
+                connection.Close();
+            }
         }
     }
 }

@@ -42,17 +42,22 @@ namespace err.cc
 			Result_pw.Direction=ParameterDirection.Output;
 			mycommand.Parameters.Add(Result_pw);
 			
-			mycommand.ExecuteNonQuery();
-			myms=Convert.ToBoolean(Result_pw.Value);
-			if (myms==false)
+			try
 			{
-				myConnection.Close();	
-				return false;
+				mycommand.ExecuteNonQuery();
+				myms=Convert.ToBoolean(Result_pw.Value);
+				if (myms==false)
+				{
+					return false;
+				}
+				else
+				{
+					return true;
+				}
 			}
-			else
+			finally
 			{
 				myConnection.Close();
-				return true;
 			}
 		}
 		//查询省份
@@ -79,8 +84,14 @@ namespace err.cc
 		 	SqlParameter myaddone=new SqlParameter("@NewProvince",SqlDbType.NVarChar,50);
 			myaddone.Value=NewProvince;
 			myCommand.Parameters.Add(myaddone);
-			myCommand.ExecuteNonQuery();
-			myconnection.Close();
+			try
+			{
+				myCommand.ExecuteNonQuery();
+			}
+			finally
+			{
+				myconnection.Close();
+			}
 		}
 		//删除省份
 		public void DeleteBravenor_addone(int id)
@@ -94,9 +105,14 @@ namespace err.cc
 			SqlParameter myaddone=new SqlParameter("@id",SqlDbType.Int);
 			myaddone.Value=id;
 			myCommand.Parameters.Add(myaddone);
-			myCommand.ExecuteNonQuery();
-
-			myconnection.Close();
+			try
+			{
+				myCommand.ExecuteNonQuery();
+			}
+			finally
+			{
+				myconnection.Close();
+			}
 		}
 		//查询省份addone
 		public DataSet selectBravenor_addoneByAddone(string addone)
@@ -154,8 +170,14 @@ namespace err.cc
 			SqlParameter addtw=new SqlParameter("@NewCity",SqlDbType.NVarChar,50);
 			addtw.Value=NewCity;
 			myCommand.Parameters.Add(addtw);
-			myCommand.ExecuteNonQuery();
-			myconnection.Close();
+			try
+			{
+				myCommand.ExecuteNonQuery();
+			}
+			finally
+			{
+				myconnection.Close();
+			}
 		}
 		//删除城市
 		public void deleteBravenor_addtwo(int id)
@@ -169,8 +191,14 @@ namespace err.cc
 			SqlParameter myaddone=new SqlParameter("@id",SqlDbType.Int);
 			myaddone.Value=id;
 			myCommand.Parameters.Add(myaddone);
-			myCommand.ExecuteNonQuery();
-			myconnection.Close();
+			try
+			{
+				myCommand.ExecuteNonQuery();
+			}
+			finally
+			{
+				myconnection.Close();
+			}
 			
 		}
 

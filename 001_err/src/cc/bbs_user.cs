@@ -62,15 +62,20 @@ namespace err.cc
                 Direction = ParameterDirection.Output
             };
             command.Parameters.Add(parameter11);
-            command.ExecuteNonQuery();
-            flag = (bool) parameter11.Value;
-            if (flag)
+            try
+            {
+                command.ExecuteNonQuery();
+                flag = (bool) parameter11.Value;
+                if (flag)
+                {
+                    return true;
+                }
+                return false;
+            }
+            finally
             {
                 connection.Close();
-                return true;
             }
-            connection.Close();
-            return false;
         }
 
         public void deleteBbs_user(string name)
@@ -244,15 +249,20 @@ namespace err.cc
                 Direction = ParameterDirection.Output
             };
             command.Parameters.Add(parameter8);
-            command.ExecuteNonQuery();
-            flag = (bool) parameter8.Value;
-            if (flag)
+            try
+            {
+                command.ExecuteNonQuery();
+                flag = (bool) parameter8.Value;
+                if (flag)
+                {
+                    return true;
+                }
+                return false;
+            }
+            finally
             {
                 connection.Close();
-                return true;
             }
-            connection.Close();
-            return false;
         }
 
         public void UpdateBbs_userByPwd(string name, string UserPwd)
@@ -284,18 +294,24 @@ namespace err.cc
                 Direction = ParameterDirection.Output
             };
             command.Parameters.Add(parameter2);
-            command.ExecuteNonQuery();
             try
             {
-                str = (string) parameter2.Value;
+                command.ExecuteNonQuery();
+                try
+                {
+                    str = (string) parameter2.Value;
+                }
+                catch (Exception exception)
+                {
+                    exception.GetBaseException();
+                    return "";
+                }
+                return str;
             }
-            catch (Exception exception)
+            finally
             {
-                exception.GetBaseException();
-                return "";
+                connection.Close();
             }
-            connection.Close();
-            return str;
         }
 
         public bool UpdateBbs_userByBravenor_dorm(string UserName, string Pwd, string NewDorm)
@@ -325,9 +341,15 @@ namespace err.cc
                 Direction = ParameterDirection.Output
             };
             command.Parameters.Add(parameter4);
-            command.ExecuteNonQuery();
-            flag = (bool) parameter4.Value;
-            connection.Close();
+            try
+            {
+                command.ExecuteNonQuery();
+                flag = (bool) parameter4.Value;
+            }
+            finally
+            {
+                connection.Close();
+            }
             if (flag)
             {
                 return true;

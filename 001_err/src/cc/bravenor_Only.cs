@@ -87,8 +87,14 @@ namespace err.cc
 			SqlParameter paramid = new SqlParameter("@id", System.Data.SqlDbType.Int);
 			paramid.Value = id;
 			sdrTemp.Parameters.Add(paramid);
-			sdrTemp.ExecuteNonQuery();
-			conn.Close();
+			try
+			{
+				sdrTemp.ExecuteNonQuery();
+			}
+			finally
+			{
+				conn.Close();
+			}
 		}
 
 		public bool InsertBravenor_Only(string School, string Subjects)
@@ -114,21 +120,26 @@ namespace err.cc
 			parmResult.Direction = ParameterDirection.Output;
 			sdrTemp.Parameters.Add(parmResult);
 
-			sdrTemp.ExecuteNonQuery();
-
-			// If the procedure leaves @Result unset, the value is DBNull and this cast throws
-			// before Close runs, leaving the connection open.
-			result = (bool)parmResult.Value;
-
-			if (result == false)
+			try
 			{
-				conn.Close();
-				return false;
+				sdrTemp.ExecuteNonQuery();
+
+				// If the procedure leaves @Result unset, the value is DBNull and this cast throws;
+				// the finally below still closes the connection.
+				result = (bool)parmResult.Value;
+
+				if (result == false)
+				{
+					return false;
+				}
+				else
+				{
+					return true;
+				}
 			}
-			else
+			finally
 			{
 				conn.Close();
-				return true;
 			}
 		}
 
@@ -154,26 +165,31 @@ namespace err.cc
 			paramResult.Value = result;
 			paramResult.Direction = ParameterDirection.Output;
 			sdrTemp.Parameters.Add(paramResult);
-			sdrTemp.ExecuteNonQuery();
-			// A DBNull output makes the cast throw; it is caught so result stays false and the
-			// method reports failure instead of throwing.
 			try
 			{
-				result = (bool)paramResult.Value;
+				sdrTemp.ExecuteNonQuery();
+				// A DBNull output makes the cast throw; it is caught so result stays false and the
+				// method reports failure instead of throwing.
+				try
+				{
+					result = (bool)paramResult.Value;
+				}
+				catch (Exception er)
+				{
+					er.GetBaseException();
+				}
+				if (result == false)
+				{
+					return false;
+				}
+				else
+				{
+					return true;
+				}
 			}
-			catch (Exception er)
-			{
-				er.GetBaseException();
-			}
-			if (result == false)
+			finally
 			{
 				conn.Close();
-				return false;
-			}
-			else
-			{
-				conn.Close();
-				return true;
 			}
 		}
 

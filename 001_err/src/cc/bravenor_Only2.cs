@@ -110,18 +110,23 @@ namespace err.cc
 			Result_pw.Value=myms;
 			Result_pw.Direction=ParameterDirection.Output;
 			mycommand.Parameters.Add(Result_pw);
-			mycommand.ExecuteNonQuery();
-			myms=Convert.ToBoolean(Result_pw.Value);
-			if (myms==false)
+			try
 			{
-					myConnection.Close();	
-					return false;
-				}
-				else
+				mycommand.ExecuteNonQuery();
+				myms=Convert.ToBoolean(Result_pw.Value);
+				if (myms==false)
 				{
-					myConnection.Close();
-					return true;
-				}
+						return false;
+					}
+					else
+					{
+						return true;
+					}
+			}
+			finally
+			{
+				myConnection.Close();
+			}
 		}
 
 

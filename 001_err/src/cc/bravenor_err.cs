@@ -81,10 +81,15 @@ namespace err.cc
             TitleParameter.Value = Title;
             command.Parameters.Add(TitleParameter);
 
-            // A failure in the procedure throws here and skips the Close below.
-            command.ExecuteNonQuery();
-
-            con.Close();
+            try
+            {
+                // A failure in the procedure throws here; the finally below still closes the connection.
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                con.Close();
+            }
         }
         /// <summary>
         /// 中文说明
@@ -107,31 +112,36 @@ namespace err.cc
             command.CommandType = CommandType.StoredProcedure;
             command.CommandText = "sp_UpdateARecodDetail";
 
-            SqlParameter idParameter = new SqlParameter("@id", SqlDbType.BigInt);
-            // Convert.ToInt64 throws FormatException for non-numeric text and returns 0 for a null
-            // string, which then matches no record with id 0.
-            idParameter.Value = Convert.ToInt64(id);
-            command.Parameters.Add(idParameter);
+            try
+            {
+                SqlParameter idParameter = new SqlParameter("@id", SqlDbType.BigInt);
+                // Convert.ToInt64 throws FormatException for non-numeric text and returns 0 for a null
+                // string, which then matches no record with id 0.
+                idParameter.Value = Convert.ToInt64(id);
+                command.Parameters.Add(idParameter);
 
-            SqlParameter errParameter = new SqlParameter("@err", SqlDbType.NVarChar, 500);
-            errParameter.Value = err;
-            command.Parameters.Add(errParameter);
+                SqlParameter errParameter = new SqlParameter("@err", SqlDbType.NVarChar, 500);
+                errParameter.Value = err;
+                command.Parameters.Add(errParameter);
 
-            SqlParameter otherParameter = new SqlParameter("@other", SqlDbType.NText);
-            otherParameter.Value = other;
-            command.Parameters.Add(otherParameter);
+                SqlParameter otherParameter = new SqlParameter("@other", SqlDbType.NText);
+                otherParameter.Value = other;
+                command.Parameters.Add(otherParameter);
 
-            SqlParameter bookingParameter = new SqlParameter("@booking", SqlDbType.NVarChar, 50);
-            bookingParameter.Value = booking;
-            command.Parameters.Add(bookingParameter);
+                SqlParameter bookingParameter = new SqlParameter("@booking", SqlDbType.NVarChar, 50);
+                bookingParameter.Value = booking;
+                command.Parameters.Add(bookingParameter);
 
-            SqlParameter TitleParameter = new SqlParameter("@Title", SqlDbType.NVarChar,150);
-            TitleParameter.Value = Title;
-            command.Parameters.Add(TitleParameter);
+                SqlParameter TitleParameter = new SqlParameter("@Title", SqlDbType.NVarChar,150);
+                TitleParameter.Value = Title;
+                command.Parameters.Add(TitleParameter);
 
-            command.ExecuteNonQuery();
-
-            con.Close();
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                con.Close();
+            }
         }
         /// <summary>
         /// 中文说明
@@ -149,15 +159,20 @@ namespace err.cc
             command.CommandType = CommandType.StoredProcedure;
             command.CommandText = "sp_DelRecord";
 
-            SqlParameter idParameter = new SqlParameter("@ID", SqlDbType.BigInt);
-            // The same id conversion rules as the update apply: non-numeric text throws, and null
-            // becomes 0.
-            idParameter.Value = Convert.ToInt64(id);
-            command.Parameters.Add(idParameter);
+            try
+            {
+                SqlParameter idParameter = new SqlParameter("@ID", SqlDbType.BigInt);
+                // The same id conversion rules as the update apply: non-numeric text throws, and null
+                // becomes 0.
+                idParameter.Value = Convert.ToInt64(id);
+                command.Parameters.Add(idParameter);
 
-            command.ExecuteNonQuery();
-
-            con.Close();
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                con.Close();
+            }
         }
         /// <summary>
         /// 中文说明
@@ -314,36 +329,41 @@ namespace err.cc
             command.CommandType = CommandType.StoredProcedure;
             command.CommandText = "sp_UpdateBravenor_err";
 
-            SqlParameter idParameter = new SqlParameter("@id", SqlDbType.BigInt);
-            idParameter.Value = Convert.ToInt64(id);
-            command.Parameters.Add(idParameter);
+            try
+            {
+                SqlParameter idParameter = new SqlParameter("@id", SqlDbType.BigInt);
+                idParameter.Value = Convert.ToInt64(id);
+                command.Parameters.Add(idParameter);
 
-            SqlParameter errParameter = new SqlParameter("@err", SqlDbType.NVarChar, 500);
-            errParameter.Value = err;
-            command.Parameters.Add(errParameter);
+                SqlParameter errParameter = new SqlParameter("@err", SqlDbType.NVarChar, 500);
+                errParameter.Value = err;
+                command.Parameters.Add(errParameter);
 
-            SqlParameter otherParameter = new SqlParameter("@other", SqlDbType.NText);
-            otherParameter.Value = other;
-            command.Parameters.Add(otherParameter);
+                SqlParameter otherParameter = new SqlParameter("@other", SqlDbType.NText);
+                otherParameter.Value = other;
+                command.Parameters.Add(otherParameter);
 
-            // The answer is NText, so a long reply is not cut.
-            SqlParameter answerParameter = new SqlParameter("@answer", SqlDbType.NText);
-            answerParameter.Value = answer;
-            command.Parameters.Add(answerParameter);
+                // The answer is NText, so a long reply is not cut.
+                SqlParameter answerParameter = new SqlParameter("@answer", SqlDbType.NText);
+                answerParameter.Value = answer;
+                command.Parameters.Add(answerParameter);
 
-            // Any non-zero int sent to a Bit parameter is stored as 1, so key2 and key3 act only
-            // as flags: 0 means no, anything else means yes.
-            SqlParameter key2Parameter = new SqlParameter("@key2", SqlDbType.Bit);
-            key2Parameter.Value = key2;
-            command.Parameters.Add(key2Parameter);
+                // Any non-zero int sent to a Bit parameter is stored as 1, so key2 and key3 act only
+                // as flags: 0 means no, anything else means yes.
+                SqlParameter key2Parameter = new SqlParameter("@key2", SqlDbType.Bit);
+                key2Parameter.Value = key2;
+                command.Parameters.Add(key2Parameter);
 
-            SqlParameter key3Parameter = new SqlParameter("@key3", SqlDbType.Bit);
-            key3Parameter.Value = key3;
-            command.Parameters.Add(key3Parameter);
+                SqlParameter key3Parameter = new SqlParameter("@key3", SqlDbType.Bit);
+                key3Parameter.Value = key3;
+                command.Parameters.Add(key3Parameter);
 
-            command.ExecuteNonQuery();
-
-            con.Close();
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                con.Close();
+            }
         }
         /// <summary>
         /// 中文说明

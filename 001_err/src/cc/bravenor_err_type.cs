@@ -109,9 +109,14 @@ namespace err.cc
             NewTypeParameter.Value = NewType;
             command.Parameters.Add(NewTypeParameter);
 
-            command.ExecuteNonQuery();
-
-            con.Close();
+            try
+            {
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                con.Close();
+            }
         }
     }
 }

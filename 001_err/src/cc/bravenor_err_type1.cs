@@ -117,10 +117,15 @@ namespace err.cc
             BigClassIDParameter.Value = NewType;
             command.Parameters.Add(BigClassIDParameter);
 
-            // The connection stays open if this call throws, because Close below is then skipped.
-            command.ExecuteNonQuery();
-
-            con.Close();
+            try
+            {
+                // If this call throws, the finally below still closes the connection.
+                command.ExecuteNonQuery();
+            }
+            finally
+            {
+                con.Close();
+            }
         }
     }
 }

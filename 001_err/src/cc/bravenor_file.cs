@@ -117,8 +117,8 @@ namespace err.cc
 
 
 		/// <summary>
-		/// Deletes by integer id through sp_DelAuser. An exception from ExecuteNonQuery skips
-		/// Close, so the connection stays open until collected.
+		/// Deletes by integer id through sp_DelAuser. The connection is closed in a finally, so an
+		/// exception from ExecuteNonQuery does not leave it open.
 		/// </summary>
 		public void deleteBravenor_fileById(int id)
 		{
@@ -131,8 +131,14 @@ namespace err.cc
 			SqlParameter paramid = new SqlParameter("@id", System.Data.SqlDbType.Int);
 			paramid.Value = id;
 			sdrTemp.Parameters.Add(paramid);
-			sdrTemp.ExecuteNonQuery();
-			conn.Close();
+			try
+			{
+				sdrTemp.ExecuteNonQuery();
+			}
+			finally
+			{
+				conn.Close();
+			}
 		}
 
 		/// <summary>

@@ -147,8 +147,14 @@ namespace err.cc
 			SqlParameter paramid = new SqlParameter("@id", System.Data.SqlDbType.BigInt);
 			paramid.Value = id;
 			sdrTemp.Parameters.Add(paramid);
-			sdrTemp.ExecuteNonQuery();
-			conn.Close();
+			try
+			{
+				sdrTemp.ExecuteNonQuery();
+			}
+			finally
+			{
+				conn.Close();
+			}
 		}
 
 		/// <summary>
@@ -183,8 +189,14 @@ namespace err.cc
 			parmName.Value = type;
 			sdrTemp.Parameters.Add(parmName);
 
-			sdrTemp.ExecuteNonQuery();
-			conn.Close();
+			try
+			{
+				sdrTemp.ExecuteNonQuery();
+			}
+			finally
+			{
+				conn.Close();
+			}
 		}
 
 
@@ -216,8 +228,14 @@ namespace err.cc
 			SqlParameter paramaddman = new SqlParameter("@addman", System.Data.SqlDbType.NVarChar, 50);
 			paramaddman.Value = addman;
 			sdrTemp.Parameters.Add(paramaddman);
-			sdrTemp.ExecuteNonQuery();
-			conn.Close();
+			try
+			{
+				sdrTemp.ExecuteNonQuery();
+			}
+			finally
+			{
+				conn.Close();
+			}
 		}
 		public DataSet selectBravenor_news()
 		{
@@ -243,8 +261,14 @@ namespace err.cc
 			SqlParameter paramid = new SqlParameter("@id", System.Data.SqlDbType.BigInt);
 			paramid.Value = id;
 			sdrTemp.Parameters.Add(paramid);
-			sdrTemp.ExecuteNonQuery();
-			conn.Close();
+			try
+			{
+				sdrTemp.ExecuteNonQuery();
+			}
+			finally
+			{
+				conn.Close();
+			}
 		}
 
 		/// <summary>
@@ -271,8 +295,14 @@ namespace err.cc
 			SqlParameter paramcontent = new SqlParameter("@content", System.Data.SqlDbType.NText);
 			paramcontent.Value = content;
 			sdrTemp.Parameters.Add(paramcontent);
-			sdrTemp.ExecuteNonQuery();
-			conn.Close();
+			try
+			{
+				sdrTemp.ExecuteNonQuery();
+			}
+			finally
+			{
+				conn.Close();
+			}
 		}
 
 		public DataSet selectBravenor_newsByTypeid(int typeid)

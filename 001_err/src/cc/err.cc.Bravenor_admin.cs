@@ -60,6 +60,8 @@ namespace err.cc
 			Mark=Result.Value is bool && (bool)Result.Value;
 			if(id_.Value!=null && id_.Value!=DBNull.Value)
 				id=int.Parse(id_.Value.ToString());
+			truename=Convert.ToString(truename_.Value);
+			Power=Convert.ToString(Power_.Value);
 			
 			ds.Dispose();
 			
@@ -115,8 +117,14 @@ namespace err.cc
 			SqlParameter ID=new SqlParameter("@id",SqlDbType.Int);
 			ID.Value=id;
 			cmd.Parameters.Add(ID);
-			cmd.ExecuteNonQuery();
-			conn.Close();
+			try
+			{
+				cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				conn.Close();
+			}
 		}
 		
 		
@@ -181,17 +189,22 @@ namespace err.cc
 			Result.Direction=ParameterDirection.Output;
 			cmd.Parameters.Add(Result);
 			
-			cmd.ExecuteNonQuery();
-			Mark=Result.Value is bool && (bool)Result.Value;
-			if(Mark==false)
+			try
 			{
-				conn.Close();
-				return false;
+				cmd.ExecuteNonQuery();
+				Mark=Result.Value is bool && (bool)Result.Value;
+				if(Mark==false)
+				{
+					return false;
+				}
+				else 
+				{
+					return true;
+				}
 			}
-			else 
+			finally
 			{
 				conn.Close();
-				return true;
 			}
 		}
 
@@ -212,8 +225,14 @@ namespace err.cc
 			SqlParameter NewUserPwd_=new SqlParameter("@NewUserPwd",SqlDbType.NVarChar,50);
 			NewUserPwd_.Value=NewUserPwd;
 			cmd.Parameters.Add(NewUserPwd_);
-			cmd.ExecuteNonQuery();
-			conn.Close();
+			try
+			{
+				cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				conn.Close();
+			}
 		}
 
 		/// <summary>
@@ -233,8 +252,14 @@ namespace err.cc
 			SqlParameter NewUserPwd_=new SqlParameter("@NewUserPwd",SqlDbType.NVarChar,50);
 			NewUserPwd_.Value=NewUserPwd;
 			cmd.Parameters.Add(NewUserPwd_);
-			cmd.ExecuteNonQuery();
-			conn.Close();
+			try
+			{
+				cmd.ExecuteNonQuery();
+			}
+			finally
+			{
+				conn.Close();
+			}
 		}
 
 

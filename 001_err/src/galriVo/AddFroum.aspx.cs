@@ -41,7 +41,10 @@ namespace err.galriVo
                     jtDG();
             }
             else
+            {
                 Response.Write("<script languge=javascript'>alert('请重新登入！');window.location.href='../index.aspx'</script>");
+                Response.End();
+            }
         }
         public void jtDG()
         {

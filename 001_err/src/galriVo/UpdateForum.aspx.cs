@@ -75,7 +75,7 @@ namespace err.galriVo
 
         private void Page_Load(object sender, EventArgs e)
         {
-            if (((base.Session["name"] != null) && (base.Request.QueryString["id"] != null)) && (base.Session["name"].ToString() != ""))
+            if (((base.Session["name"] != null) && (base.Request.QueryString["id"] != null)) && (base.Session["name"].ToString() != "") && (this.froum.selectFroumById(int.Parse(base.Request.QueryString["id"].ToString())).Tables[0].Rows[0]["TureName"].ToString() == base.Session["name"].ToString()))
             {
                 if (!base.IsPostBack)
                 {
@@ -85,6 +85,7 @@ namespace err.galriVo
             else
             {
                 base.Response.Write("<script languge=javascript'>alert('请重新登入！');window.location.href='../index.aspx'</script>");
+                base.Response.End();
             }
         }
     }

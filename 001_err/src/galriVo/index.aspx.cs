@@ -103,7 +103,7 @@ namespace err.galriVo
 			{
 				LinkButton linkurl = (LinkButton)e.Item.FindControl("LinkButton2");
 				Session["News_type"] = linkurl.Text;
-				Cache["text"] = e.Item.Cells[0].Text;
+				Session["text"] = e.Item.Cells[0].Text;
 				Response.Redirect("galriVo/newsshow.aspx");
 			}
 		}

@@ -17,6 +17,11 @@ namespace err.galriVo
         public Bravenor_Comment commmm = new Bravenor_Comment();
         private void Page_Load(object sender, System.EventArgs e)
         {
+            if (Session["name"] == null)
+            {
+                Response.Write("<script languge=javascript'>alert('请重新登入！');window.location.href='../index.aspx'</script>");
+                Response.End();
+            }
         }
 
         #region Web 窗体设计器生成的代码

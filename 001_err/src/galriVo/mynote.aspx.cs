@@ -34,6 +34,7 @@ namespace err.galriVo
 			if(Session["name"] == null)
 			{
                 Response.Write("<script languge=javascript'>alert('请重新登入！');window.location.href='../index.aspx'</script>");
+                Response.End();
 				return ;
 			}
 		

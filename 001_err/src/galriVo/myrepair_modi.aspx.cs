@@ -29,7 +29,13 @@ namespace err.galriVo
             if (Session["name"] == null)
             {
                 Response.Write("<script languge=javascript'>alert('请重新登入！');window.location.href='../index.aspx'</script>");
+                Response.End();
                 return;
+            }
+            if (ja.selectBravenor_errByName(Session["name"].ToString()).Tables[0].Select("id=" + int.Parse(Request.QueryString["id"].ToString())).Length == 0)
+            {
+                Response.Write("<script languge=javascript'>alert('这条消息已经被删除，或者已经不存在'); window.location.href='../index.aspx'</script>");
+                Response.End();
             }
             if (Page.IsPostBack == false)
             {

@@ -69,7 +69,7 @@ namespace err.galriVo
 			if (e.CommandName == "name")
 			{
 				Session["News_type"] = e.Item.Cells[1].Text;
-				Cache["text"] = e.Item.Cells[0].Text;
+				Session["text"] = e.Item.Cells[0].Text;
 				Response.Redirect("newsshow.aspx");
 			}
 		}

@@ -26,10 +26,10 @@ namespace err.galriVo
 		{
 			if(!IsPostBack)
 			{
-				//首页或新闻列表把新闻编号放在Cache["text"]中
-				if(Cache["text"]!=null)
+				//首页或新闻列表把新闻编号放在Session["text"]中
+				if(Session["text"]!=null)
 				{
-					DataSet ds=jaysnews.selectBravenor_newsById(Cache["text"].ToString());
+					DataSet ds=jaysnews.selectBravenor_newsById(Session["text"].ToString());
 					lblType.Text=Session["News_type"]==null?"":Session["News_type"].ToString();
 					lblTitle.Text=ds.Tables[0].Rows[0]["title"].ToString();
 					lblAddman.Text=ds.Tables[0].Rows[0]["addman"].ToString();

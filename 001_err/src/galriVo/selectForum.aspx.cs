@@ -47,6 +47,7 @@ namespace err.galriVo
             else
             {
                 base.Response.Write("<script languge=javascript'>alert('请重新登入！');window.location.href='../index.aspx'</script>");
+                base.Response.End();
             }
         }
     }

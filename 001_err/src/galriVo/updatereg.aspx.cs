@@ -82,6 +82,7 @@ namespace err.galriVo
             else
             {
               Response.Write("<script languge=javascript'>alert('请重新登入！');window.location.href='../index.aspx'</script>");
+              Response.End();
             }
 		}
         #endregion

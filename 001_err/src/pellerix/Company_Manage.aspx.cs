@@ -112,6 +112,8 @@ namespace err.pellerix
 					Dini.sp_DelCompany(_Element.Cells[0].Text);
 				}
 			}
+			if(DataGrid1.CurrentPageIndex>0 && DataGrid1.CurrentPageIndex*DataGrid1.PageSize>=Dini.sp_GetCompany(TextSelect.Text.Trim(),2).Tables[0].Rows.Count)
+				DataGrid1.CurrentPageIndex-=1;
 			BindData();
 		}
 

@@ -74,7 +74,12 @@ namespace err.pellerix
 					// frame holding this page.
 					Response.Write("top.window.location='Man_Log.aspx';");
 					Response.Write("</script>");
+					Response.End();
 				}
+			}
+			catch(System.Threading.ThreadAbortException)
+			{
+				throw;
 			}
 			catch
 			{
@@ -150,6 +155,8 @@ namespace err.pellerix
 				if(C.Checked)
 					Dini.sp_DelCompany(D1.Cells[0].Text);
 			}
+			if(DataGrid1.CurrentPageIndex>0 && DataGrid1.CurrentPageIndex*DataGrid1.PageSize>=Dini.sp_GetCompany(TextSelect.Text.Trim(),1).Tables[0].Rows.Count)
+				DataGrid1.CurrentPageIndex-=1;
 			// Rebinds once after all deletions so the grid and page count match the remaining
 			// rows.
 			BindData();

@@ -37,7 +37,12 @@ namespace err.pellerix
 					Response.Write ("<script language='jscript'>");
 					Response.Write ("top.window.location='Man_Log.aspx';");
 					Response.Write ("</script>");
+					Response.End();
 				}
+			}
+			catch(System.Threading.ThreadAbortException)
+			{
+				throw;
 			}
 			catch
 			{

@@ -89,6 +89,7 @@ namespace err.pellerix
 				Response.Write("<script language='jscript'>");
 				Response.Write("top.window.location='Man_Log.aspx';");
 				Response.Write("</script>");
+				Response.End();
 			} 
 		}
 

@@ -25,7 +25,7 @@ namespace err.pellerix
 		protected System.Web.UI.WebControls.RequiredFieldValidator rfvTitle;
 		protected System.Web.UI.WebControls.TextBox txtTitle;
 		protected System.Web.UI.WebControls.Button btnAdd;
-		private static string Flag;
+		private string Flag;
 		protected System.Web.UI.WebControls.RangeValidator RVQQ;
 		public string CC;
 

@@ -49,7 +49,12 @@ namespace err.pellerix
 				// Targets the top window so the login page replaces any enclosing frameset.
 				Response.Write("top.window.location='Man_Log.aspx';");
 				Response.Write("</script>");
+				Response.End();
 			}
+			}
+			catch(System.Threading.ThreadAbortException)
+			{
+				throw;
 			}
 			catch
 			{

@@ -49,7 +49,12 @@ namespace err.pellerix
 					// window.
 					Response.Write("window.location='Man_Log.aspx';");
 					Response.Write("</script>");
+					Response.End();
 				}
+			}
+			catch(System.Threading.ThreadAbortException)
+			{
+				throw;
 			}
 			catch
 			{

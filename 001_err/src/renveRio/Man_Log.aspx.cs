@@ -56,7 +56,9 @@ namespace err.renveRio
 		public err.cc.useDateTime use=new err.cc.useDateTime();
 		private void BuLog_Click(object sender, System.EventArgs e)
 		{
-			if (iemg.Text==Session["CheckCode"].ToString())
+			object code=Session["CheckCode"];
+			Session.Remove("CheckCode");
+			if (code!=null && iemg.Text==code.ToString())
 			{
 			string	pwd=err.GLOBAL.DB.EncryptPassword(pwdText.Text.Trim(),"MD5");
 

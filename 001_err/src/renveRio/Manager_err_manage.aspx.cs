@@ -219,8 +219,10 @@ namespace err.renveRio {
                     err.deletejays_err(lbl2.Text);
             }
             // After deleting, the grid is rebound to the full list, not to the search results, and
-            // the current page index is kept.
+            // the current page index is kept unless the deletion emptied the last page.
             DataSet ds=err.selectBravenor_err();
+            if(DataGrid1.CurrentPageIndex>0 && DataGrid1.CurrentPageIndex*DataGrid1.PageSize>=ds.Tables[0].Rows.Count)
+                DataGrid1.CurrentPageIndex-=1;
             DataGrid1.DataSource=ds;
             DataGrid1.DataBind();
             pd();
@@ -316,6 +318,7 @@ namespace err.renveRio {
         private void ButAddTime_Click(object sender, System.EventArgs e)
         {
             DataSet ds=err.selectBravenor_errByForAdmin();
+            DataGrid1.CurrentPageIndex=0;
             Session["errBy"]=ds;
             DataGrid1.DataSource=(DataSet)Session["errBy"];
             DataGrid1.DataBind();
@@ -421,6 +424,8 @@ namespace err.renveRio {
                     err.deletejays_err(lbl2.Text);
             }
             DataSet ds=err.selectBravenor_err();
+            if(DataGrid1.CurrentPageIndex>0 && DataGrid1.CurrentPageIndex*DataGrid1.PageSize>=ds.Tables[0].Rows.Count)
+                DataGrid1.CurrentPageIndex-=1;
             DataGrid1.DataSource=ds;
             DataGrid1.DataBind();
             pd();

@@ -61,8 +61,13 @@ public class Manager_namesManagement : System.Web.UI.Page
                        Response.Write("top.window.location='Man_Log.aspx';"); 
                        
                        Response.Write("</script>"); 
+                       Response.End(); 
                       }
                   }
+                      catch(System.Threading.ThreadAbortException)
+                     { 
+                       throw; 
+                     }
                       catch
                      { 
                        // Any failure while loading sends the user to the error page.

@@ -64,6 +64,7 @@ namespace err.renveRio
 				// frame.
 				Response.Write("top.window.location='Man_Log.aspx';");
 				Response.Write("</script>");
+				Response.End();
 			}
 		}
 

@@ -152,7 +152,7 @@ namespace err.renveRio
 			// saved again as it is.
 			if(this.ButUpdateSehool.Text=="不修改社区名称")
 			{
-				if((this.only2.selectBravenor_Only2BySchool1(this.TextUpdateName.Text).Tables[0].Rows.Count)>0)
+				if((this.only2.selectBravenor_Only2BySchool1(this.TextUpdateName.Text).Tables[0].Select("id<>"+int.Parse(Label1.Text)).Length)>0)
 				{
 					this.LaErr.Text="对不起，这个社区名称已经被人使用过了！";
 					this.LaErr.Visible=true;

@@ -104,28 +104,34 @@ namespace err.renveRio
 			bool whole=true;
 			SqlConnection con=DB.creatCon();
 			con.Open();
-			SqlCommand cmd= new SqlCommand();
-			cmd.Connection=con;
-			cmd.CommandType=CommandType.StoredProcedure;
-			cmd.CommandText="sp_UpdateCity";
-			SqlParameter UserID=new SqlParameter("@id",System.Data.SqlDbType.Int);
-			UserID.Value=int.Parse(this.LabID.Text);
-			cmd.Parameters.Add(UserID);
-			SqlParameter  UserName=new SqlParameter("@Proid",System.Data.SqlDbType.Int);
-			UserName.Value=int.Parse(this.ShenId.Text);
-			cmd.Parameters.Add(UserName);
-			SqlParameter UserClass=new SqlParameter("@NewCityName",System.Data.SqlDbType.VarChar,50);
-			UserClass.Value=this.TextTown.Text;
-			cmd.Parameters.Add(UserClass);
+			try
+			{
+				SqlCommand cmd= new SqlCommand();
+				cmd.Connection=con;
+				cmd.CommandType=CommandType.StoredProcedure;
+				cmd.CommandText="sp_UpdateCity";
+				SqlParameter UserID=new SqlParameter("@id",System.Data.SqlDbType.Int);
+				UserID.Value=int.Parse(this.LabID.Text);
+				cmd.Parameters.Add(UserID);
+				SqlParameter  UserName=new SqlParameter("@Proid",System.Data.SqlDbType.Int);
+				UserName.Value=int.Parse(this.ShenId.Text);
+				cmd.Parameters.Add(UserName);
+				SqlParameter UserClass=new SqlParameter("@NewCityName",System.Data.SqlDbType.VarChar,50);
+				UserClass.Value=this.TextTown.Text;
+				cmd.Parameters.Add(UserClass);
 
-			SqlParameter Result=new SqlParameter("@Result",SqlDbType.Bit);
-			Result.Value=whole;
-			Result.Direction=ParameterDirection.Output;
-			cmd.Parameters.Add(Result);
+				SqlParameter Result=new SqlParameter("@Result",SqlDbType.Bit);
+				Result.Value=whole;
+				Result.Direction=ParameterDirection.Output;
+				cmd.Parameters.Add(Result);
 
-			cmd.ExecuteNonQuery();
-			whole=(bool)Result.Value;
-			con.Close();
+				cmd.ExecuteNonQuery();
+				whole=(bool)Result.Value;
+			}
+			finally
+			{
+				con.Close();
+			}
 
 			if(!whole)
 			{

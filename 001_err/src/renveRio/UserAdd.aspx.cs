@@ -174,7 +174,7 @@ namespace err.renveRio
 			
 			DataSet ds3=new DataSet();
 			SqlDataAdapter myCo3=new SqlDataAdapter("select School from bravenor_Only2 where City=@City",Conn);
-			myCo3.SelectCommand.Parameters.AddWithValue("@City",DropAdd2.SelectedItem.Text);
+			myCo3.SelectCommand.Parameters.AddWithValue("@City",DropAdd2.SelectedItem==null?"":DropAdd2.SelectedItem.Text);
 			myCo3.Fill(ds3);
 			DropSchoolname.DataSource=ds3;
 			DropSchoolname.DataTextField="School";

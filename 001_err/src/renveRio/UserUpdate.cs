@@ -47,6 +47,7 @@ namespace err.renveRio
                 Response.Write("<script language='jscript'>");
                 Response.Write("top.window.location='Man_Log.aspx';");
                 Response.Write("</script>");
+                Response.End();
             }
         }
 

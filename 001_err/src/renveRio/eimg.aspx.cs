@@ -40,11 +40,11 @@ namespace err.renveRio
 				int x = rand.Next(Img.Width);
 				int y = rand.Next(Img.Height);
 				// Pen width 0 draws single-pixel lines, giving 50 light-gray specks.
-				g.DrawRectangle(new Pen(Color.LightGray,0),x,y,1,1);
+				using(Pen p=new Pen(Color.LightGray,0)) g.DrawRectangle(p,x,y,1,1);
 			}
 			for(int i=0;i<checkCode.Length;i++)
 			{
-				int cindex=rand.Next(7);
+				int cindex=rand.Next(8);
 				int findex=rand.Next(5);
 				
 				Font f=new System.Drawing.Font(fonts[findex],10,System.Drawing.FontStyle.Bold);
@@ -56,9 +56,11 @@ namespace err.renveRio
 				if((i+1)%2==0) ii=2;
 				// Glyphs start at x = 3, 15, 27 and 39.
 				g.DrawString(checkCode.Substring(i,1), f ,b , 3 + (i * 12) , ii);
+				f.Dispose();
+				b.Dispose();
 			}
 			//画一个边框 
-			g.DrawRectangle(new Pen(Color.Black,0), 0, 0, Img.Width-1, Img.Height-1);
+			using(Pen p=new Pen(Color.Black,0)) g.DrawRectangle(p, 0, 0, Img.Width-1, Img.Height-1);
 			// 输出图象到页面
 			MemoryStream ms =new MemoryStream();
 			Img.Save(ms,System.Drawing.Imaging.ImageFormat.Jpeg);

@@ -319,7 +319,7 @@ namespace err.renveRio
                 SqlDataAdapter adapter = new SqlDataAdapter("select * from bravenor_err_type1 where type1=@type1", conCity);
                 adapter.SelectCommand.Parameters.AddWithValue("@type1", this.TextCategory.Text);
                 adapter.Fill(dataSet);
-                if (this.DropSmall.SelectedItem.Text != "")
+                if (this.DropSmall.SelectedItem != null && this.DropSmall.SelectedItem.Text != "")
                 {
                     if (dataSet.Tables[0].Rows.Count == 0)
                     {
