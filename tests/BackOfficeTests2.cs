@@ -297,6 +297,23 @@ public class BackOfficeTests2
 		Assert.Contains(title, b.Html);
 	}
 
+	// Ten more places named after name make a second page of its search; deleting all of that page
+	// brings back the first, and then all of the first is deleted.
+	static void DeleteTwoPages(Browser b, string flag, string page, string name)
+	{
+		b.Get("add_company.aspx?Flag=" + flag);
+		for (var i = 0; i < 10; i++)
+			b.Post("btnAdd", Place(name + "丙" + i));
+		b.Get(page);
+		b.Post("ButSelect", new() { ["TextSelect"] = name });
+		b.Post("lbtnLast", target: true);
+		Dictionary<string, string> all() => b.Doc.QuerySelectorAll("#DataGrid1 input[type=checkbox]").ToDictionary(c => c.GetAttribute("name"), c => "on");
+		b.Post("btnDel", all());
+		Assert.Equal(10, all().Count);
+		b.Post("btnDel", all());
+		Assert.DoesNotContain(name, Grid(b));
+	}
+
 	static Dictionary<string, string> Place(string name) => new()
 	{
 		["txtTitle"] = name, ["content1"] = "好地方", ["txtLinkMan"] = "王五", ["txtPhone"] = "0591-1234", ["txtQQ"] = "123456",
@@ -322,8 +339,7 @@ public class BackOfficeTests2
 		b.Post("ButSelect", new() { ["TextSelect"] = name + "改" });
 		Assert.Contains("王五", Row(b, name).TextContent);
 		b.PostExpired("btnDel", new() { [Box(b, name)] = "on" });
-		b.Post("btnDel", new() { [Box(b, name)] = "on" });
-		Assert.DoesNotContain(name, Grid(b));
+		DeleteTwoPages(b, "1", "Diniroom_Manage.aspx", name);
 	}
 
 	[Fact]
@@ -346,18 +362,7 @@ public class BackOfficeTests2
 		b.Get("Company_Manage.aspx");
 		b.Post("ButSelect", new() { ["TextSelect"] = name });
 		Assert.Contains("0591-9999", b.Html);
-		// Ten more make a second page; deleting all of it goes back to the first.
-		b.Get("add_company.aspx?Flag=2");
-		for (var i = 0; i < 10; i++)
-			b.Post("btnAdd", Place(name + "丙" + i));
-		b.Get("Company_Manage.aspx");
-		b.Post("ButSelect", new() { ["TextSelect"] = name });
-		b.Post("lbtnLast", target: true);
-		Dictionary<string, string> All() => b.Doc.QuerySelectorAll("#DataGrid1 input[type=checkbox]").ToDictionary(c => c.GetAttribute("name"), c => "on");
-		b.Post("btnDel", All());
-		Assert.Equal(10, All().Count);
-		b.Post("btnDel", All());
-		Assert.DoesNotContain(name, Grid(b));
+		DeleteTwoPages(b, "2", "Company_Manage.aspx", name);
 	}
 
 	[Fact]

@@ -116,6 +116,16 @@ public class ResidentTests
 		b.PostExpired(RowLink(b, changed, "删除"), null, SignIn, true);
 		b.Post(RowLink(b, changed, "删除"), target: true);
 		Assert.DoesNotContain(changed, b.Html);
+		// Deleting the only message on a second page brings back the first.
+		for (var i = 0; i < 11; i++)
+		{
+			b.Get("AddFroum.aspx");
+			b.Post(null, Click("ImageButton1", new() { ["Other"] = text + i }));
+		}
+		b.Get("ManagementForum.aspx");
+		b.Post("LinkButton1", target: true);
+		b.Post(RowLink(b, text, "删除"), target: true);
+		Assert.Equal(10, b.Doc.QuerySelectorAll("a").Count(a => a.TextContent == "删除"));
 	}
 
 	[Fact]
