@@ -44,10 +44,10 @@ namespace err
 			string strDBName		= DatabaseName;
 			string strUserID		= DBUserID;
 			string strPassword		= DBPassword;
-			string strServerName	= Server.MapPath("");
+			string strServerPath	= Server.MapPath("");
 			string strScriptPath	= Server.MapPath("bxxt.sql");
 			
-			path = strServerName + @"\bxxt.bat";
+			path = strServerPath + @"\bxxt.bat";
 			string FileName = path;
 			this.ConnString = @"server=" + ServerName +                //server=数据库服务器 
 				@";database=" + DatabaseName + 
@@ -184,14 +184,14 @@ namespace err
 		{
 			bool del=false;
 			string serverpath=Server.MapPath("");
-			string fileaspx=serverpath+"\\install.html";
-			string filehtml=serverpath+"\\install.aspx";
+			string filehtml=serverpath+"\\install.html";
+			string fileaspx=serverpath+"\\install.aspx";
 			try
 			{
-				if(System.IO.File.Exists(fileaspx)&&System.IO.File.Exists(filehtml))
+				if(System.IO.File.Exists(filehtml)&&System.IO.File.Exists(fileaspx))
 				{
-					System.IO.File.Delete(fileaspx);
 					System.IO.File.Delete(filehtml);
+					System.IO.File.Delete(fileaspx);
 					del=true;
 					this.lblDelInstall.Visible=true;
 					this.lblInstall1.Visible=true;

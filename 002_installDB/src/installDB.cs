@@ -99,8 +99,8 @@ namespace installDB
                 run(base.Context.Parameters["targetdir"] + "install.bat");
 
                 //删除脚本文件
-                FileInfo fncBat=new FileInfo(string.Format("{0}db.sql",base.Context.Parameters["targetdir"]));
-                if(fncBat.Exists)fncBat.Delete();
+                FileInfo fncSql=new FileInfo(string.Format("{0}db.sql",base.Context.Parameters["targetdir"]));
+                if(fncSql.Exists)fncSql.Delete();
                 
             }
             catch(Exception err)
@@ -122,8 +122,8 @@ namespace installDB
                 // enough for one to match.
                 foreach (XmlNode node in nodes) {
                     if ((node.Name == "add")&&(node.Attributes.GetNamedItem("key").Value == "conn")) {
-                        XmlNode key = node.Attributes.GetNamedItem("value");
-                        key.Value = string.Format("Persist Security Info=False;Data Source={0};Initial Catalog={1};User ID={2};Password={3};Packet Size=4096;Pooling=true;Max Pool Size=100;Min Pool Size=1",
+                        XmlNode valueAttr = node.Attributes.GetNamedItem("value");
+                        valueAttr.Value = string.Format("Persist Security Info=False;Data Source={0};Initial Catalog={1};User ID={2};Password={3};Packet Size=4096;Pooling=true;Max Pool Size=100;Min Pool Size=1",
                             base.Context.Parameters["server"],base.Context.Parameters["dbname"],
                             base.Context.Parameters["user"],base.Context.Parameters["pwd"]);
                         bConn = true;

@@ -107,15 +107,13 @@ namespace err.cc
             command.CommandType = CommandType.StoredProcedure;
             command.CommandText = "sp_AddSmallClass";
 
-            // Parameters are bound by the name passed to SqlParameter, not by the variable name.
-            // So @BigClassID gets BigClassID and @NewType gets NewType.
-            SqlParameter NewTypeParameter = new SqlParameter("@BigClassID", SqlDbType.Int);
-            NewTypeParameter.Value = BigClassID;
-            command.Parameters.Add(NewTypeParameter);
-
-            SqlParameter BigClassIDParameter = new SqlParameter("@NewType", SqlDbType.NVarChar, 50);
-            BigClassIDParameter.Value = NewType;
+            SqlParameter BigClassIDParameter = new SqlParameter("@BigClassID", SqlDbType.Int);
+            BigClassIDParameter.Value = BigClassID;
             command.Parameters.Add(BigClassIDParameter);
+
+            SqlParameter NewTypeParameter = new SqlParameter("@NewType", SqlDbType.NVarChar, 50);
+            NewTypeParameter.Value = NewType;
+            command.Parameters.Add(NewTypeParameter);
 
             try
             {

@@ -86,16 +86,16 @@ namespace err.cc
 		/// <summary>
 		/// readError.
 		/// </summary>
-		public System.Data.DataSet sp_GetErr_ID(int Province)
+		public System.Data.DataSet sp_GetErr_ID(int Donly)
 		{
 			SqlConnection conn=GLOBAL.DB.creatCon();
 			DataSet ds=new DataSet();
 			SqlDataAdapter adp=new SqlDataAdapter();
 			adp.SelectCommand=new SqlCommand("sp_GetErr_ID",conn);
 			adp.SelectCommand.CommandType=CommandType.StoredProcedure;
-			SqlParameter Donly=new SqlParameter("@Donly",SqlDbType.Int);
-			Donly.Value=Province;
-			adp.SelectCommand.Parameters.Add(Donly);
+			SqlParameter Donly_=new SqlParameter("@Donly",SqlDbType.Int);
+			Donly_.Value=Donly;
+			adp.SelectCommand.Parameters.Add(Donly_);
 			adp.Fill(ds);
 
 			return ds;

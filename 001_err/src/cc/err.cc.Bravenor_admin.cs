@@ -246,9 +246,9 @@ namespace err.cc
 			cmd.Connection=conn;
 			cmd.CommandType=CommandType.StoredProcedure;
 			cmd.CommandText="sp_ChangeAdminPwdByUid";
-			SqlParameter ID=new SqlParameter("@username",SqlDbType.NVarChar,50);
-			ID.Value=username;
-			cmd.Parameters.Add(ID);
+			SqlParameter username_=new SqlParameter("@username",SqlDbType.NVarChar,50);
+			username_.Value=username;
+			cmd.Parameters.Add(username_);
 			SqlParameter NewUserPwd_=new SqlParameter("@NewUserPwd",SqlDbType.NVarChar,50);
 			NewUserPwd_.Value=NewUserPwd;
 			cmd.Parameters.Add(NewUserPwd_);

@@ -101,7 +101,7 @@ namespace err.renveRio
 
 		private void ButUpdate_Click(object sender, System.EventArgs e)
 		{
-			bool whole=true;
+			bool updated=true;
 			SqlConnection con=DB.creatCon();
 			con.Open();
 			try
@@ -110,30 +110,30 @@ namespace err.renveRio
 				cmd.Connection=con;
 				cmd.CommandType=CommandType.StoredProcedure;
 				cmd.CommandText="sp_UpdateCity";
-				SqlParameter UserID=new SqlParameter("@id",System.Data.SqlDbType.Int);
-				UserID.Value=int.Parse(this.LabID.Text);
-				cmd.Parameters.Add(UserID);
-				SqlParameter  UserName=new SqlParameter("@Proid",System.Data.SqlDbType.Int);
-				UserName.Value=int.Parse(this.ShenId.Text);
-				cmd.Parameters.Add(UserName);
-				SqlParameter UserClass=new SqlParameter("@NewCityName",System.Data.SqlDbType.VarChar,50);
-				UserClass.Value=this.TextTown.Text;
-				cmd.Parameters.Add(UserClass);
+				SqlParameter CityID=new SqlParameter("@id",System.Data.SqlDbType.Int);
+				CityID.Value=int.Parse(this.LabID.Text);
+				cmd.Parameters.Add(CityID);
+				SqlParameter  ProID=new SqlParameter("@Proid",System.Data.SqlDbType.Int);
+				ProID.Value=int.Parse(this.ShenId.Text);
+				cmd.Parameters.Add(ProID);
+				SqlParameter NewCityName=new SqlParameter("@NewCityName",System.Data.SqlDbType.VarChar,50);
+				NewCityName.Value=this.TextTown.Text;
+				cmd.Parameters.Add(NewCityName);
 
 				SqlParameter Result=new SqlParameter("@Result",SqlDbType.Bit);
-				Result.Value=whole;
+				Result.Value=updated;
 				Result.Direction=ParameterDirection.Output;
 				cmd.Parameters.Add(Result);
 
 				cmd.ExecuteNonQuery();
-				whole=(bool)Result.Value;
+				updated=(bool)Result.Value;
 			}
 			finally
 			{
 				con.Close();
 			}
 
-			if(!whole)
+			if(!updated)
 			{
 				this.LabErr.Visible=true;
 			}
