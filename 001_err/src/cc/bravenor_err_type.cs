@@ -94,7 +94,7 @@ namespace err.cc
         /// 参数说明
         ///     NewType：大类名称
         /// </summary>
-        public void addBravenor_err_type1(string NewType)
+        public void addBravenor_err_type(string NewType)
         {
             // Adds a new top-level category by name, which is cut to 50 characters.
             SqlConnection con = GLOBAL.DB.creatCon();

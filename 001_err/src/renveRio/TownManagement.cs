@@ -107,7 +107,7 @@ namespace err.renveRio
 			this.BuAdd.Click += new System.EventHandler(this.BuAdd_Click);
 			this.ButNoOk1.Click += new System.EventHandler(this.ButNoOk1_Click);
 			this.ButUpdate.Click += new System.EventHandler(this.ButUpdate_Click);
-			this.ButDelete.Click += new System.EventHandler(this.ButNoOk_Click);
+			this.ButDelete.Click += new System.EventHandler(this.ButDelete_Click);
 			this.ButOnOk.Click += new System.EventHandler(this.ButOnOk_Click);
 			this.DataList1.ItemCommand+=new DataListCommandEventHandler(this.DataList1_ItemCommand);
 			this.ButAddC.Click += new System.EventHandler(this.ButAddC_Click);
@@ -147,7 +147,7 @@ namespace err.renveRio
 		/// Wired to ButDelete. It deletes only if the id and name still match one row, so a name
 		/// changed in the text box since it was selected blocks the delete.
 		/// </summary>
-		private void ButNoOk_Click(object sender, System.EventArgs e)
+		private void ButDelete_Click(object sender, System.EventArgs e)
 		{
 			if(TextUpdate.Text!="")
 			{

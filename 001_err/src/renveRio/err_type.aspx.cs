@@ -56,7 +56,7 @@ namespace err.renveRio
                 adapter.Fill(dataSet);
                 if (dataSet.Tables[0].Rows.Count == 0)
                 {
-                    new bravenor_err_type().addBravenor_err_type1(this.Textadd.Text);
+                    new bravenor_err_type().addBravenor_err_type(this.Textadd.Text);
                     base.Response.Write("<script languge=javascript'>alert('添加成功');</script>");
                     this.DG();
                     this.err.Visible = false;
