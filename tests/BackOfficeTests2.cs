@@ -185,7 +185,7 @@ public class BackOfficeTests2
 			AddNews(tag + "-" + i);
 		var b = Admin();
 		b.Get("Manager_namesManagement.aspx");
-		b.Post("LinkAustralia", target: true);
+		b.Post("LinkNext", target: true);
 		Assert.StartsWith("2/", b.Doc.GetElementById("LabTotalPage").TextContent);
 		Assert.Contains(tag + "-0", Grid(b));
 		b.Post("LinkFirst", target: true);

@@ -13,7 +13,7 @@ namespace err
 {
     public class ManagementForum : System.Web.UI.Page
     {
-        protected System.Web.UI.WebControls.LinkButton lblLast;
+        protected System.Web.UI.WebControls.LinkButton LBtnFirst;
         protected System.Web.UI.WebControls.LinkButton LinkButton1;
         protected System.Web.UI.WebControls.LinkButton xyy;
         protected System.Web.UI.WebControls.LinkButton zhyy;
@@ -58,8 +58,8 @@ namespace err
                     DataGrid1.DataSource = dg();
                     DataGrid1.DataBind();
                     myjr.Text = "总" + dg().Tables[0].Rows.Count + "条记录";
-                    int startIndex = (int)(DataGrid1.CurrentPageIndex + 1);
-                    gy.Text = startIndex.ToString() + "/" + DataGrid1.PageCount.ToString() + "页";
+                    int pageIndex = DataGrid1.CurrentPageIndex + 1;
+                    gy.Text = pageIndex.ToString() + "/" + DataGrid1.PageCount.ToString() + "页";
                     Feng();
                 }
                 catch (Exception o)
@@ -83,12 +83,12 @@ namespace err
                 DataSet dss = dg();
                 if (DataGrid1.CurrentPageIndex == 0)
                 {
-                    lblLast.Enabled = false;
+                    LBtnFirst.Enabled = false;
                     xyy.Enabled = false;
                 }
                 else
                 {
-                    lblLast.Enabled = true;
+                    LBtnFirst.Enabled = true;
                     xyy.Enabled = true;
                 }
                 if (DataGrid1.CurrentPageIndex == DataGrid1.PageCount - 1)
@@ -134,7 +134,7 @@ namespace err
             this.DataGrid1.ItemCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.DataGrid1_ItemCommand);
             this.DataGrid1.DeleteCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.DataGrid1_DeleteCommand);
             this.DataGrid1.ItemDataBound += new System.Web.UI.WebControls.DataGridItemEventHandler(this.DataGrid1_ItemDataBound);
-            this.lblLast.Click += new System.EventHandler(this.lblLast_Click);
+            this.LBtnFirst.Click += new System.EventHandler(this.LBtnFirst_Click);
             this.xyy.Click += new System.EventHandler(this.xyy_Click);
             this.LinkButton1.Click += new System.EventHandler(this.LinkButton1_Click);
             this.zhyy.Click += new System.EventHandler(this.zhyy_Click);
@@ -158,7 +158,7 @@ namespace err
             DataGridDataSouece();
         }
 
-        private void lblLast_Click(object sender, System.EventArgs e)
+        private void LBtnFirst_Click(object sender, System.EventArgs e)
         {
             DataGrid1.CurrentPageIndex = 0;
             DataGridDataSouece();

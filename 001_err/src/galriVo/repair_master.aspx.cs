@@ -13,7 +13,7 @@ namespace err.galriVo
         protected Label Label1;
         protected LinkButton LinkButton1;
         protected LinkButton LinkButton3;
-        protected LinkButton lblLast;
+        protected LinkButton LBtnFirst;
         protected Label myjr;
         protected Panel Panel1;
         protected Panel Panel2;
@@ -140,7 +140,7 @@ namespace err.galriVo
             this.LinkButton3.Click += new EventHandler(this.LinkButton3_Click);
             this.zdgbao.ItemCommand += new DataGridCommandEventHandler(this.zdgbao_ItemCommand_1);
             this.zdgbao.ItemDataBound += new DataGridItemEventHandler(this.zdgbao_ItemDataBound_2);
-            this.lblLast.Click += new EventHandler(this.lblLast_Click);
+            this.LBtnFirst.Click += new EventHandler(this.LBtnFirst_Click);
             this.dyy.Click += new EventHandler(this.dyy_Click);
             this.LinkButton1.Click += new EventHandler(this.LinkButton1_Click);
             this.xyy.Click += new EventHandler(this.xyy_Click);
@@ -165,7 +165,7 @@ namespace err.galriVo
             base.Response.Redirect("../index.aspx");
         }
 
-        private void lblLast_Click(object sender, EventArgs e)
+        private void LBtnFirst_Click(object sender, EventArgs e)
         {
             this.zdgbao.CurrentPageIndex = 0;
             this.DG();
@@ -187,20 +187,20 @@ namespace err.galriVo
                 this.DG();
                 this.pd();
             }
-            int num = this.zdgbao.CurrentPageIndex + 1;
-            this.myjr.Text = "<font color=red>" + num + "</font>/" + this.zdgbao.PageCount + "页";
+            int pageIndex = this.zdgbao.CurrentPageIndex + 1;
+            this.myjr.Text = "<font color=red>" + pageIndex + "</font>/" + this.zdgbao.PageCount + "页";
         }
 
         public void pd()
         {
             if (this.zdgbao.CurrentPageIndex == 0)
             {
-                this.lblLast.Enabled = false;
+                this.LBtnFirst.Enabled = false;
                 this.LinkButton1.Enabled = false;
             }
             else
             {
-                this.lblLast.Enabled = true;
+                this.LBtnFirst.Enabled = true;
                 this.LinkButton1.Enabled = true;
             }
             if (this.zdgbao.CurrentPageIndex == (this.zdgbao.PageCount - 1))

@@ -16,8 +16,8 @@ namespace err.pellerix
         protected TextBox TextSelect;
         protected Button ButS;
         protected LinkButton LinkHome;
-        protected LinkButton LinkAccording;
-        protected LinkButton LinkAustralia;
+        protected LinkButton LinkPrevious;
+        protected LinkButton LinkNext;
         protected LinkButton LinkLastPage;
 
         public cc.bravenor_err err = new cc.bravenor_err();
@@ -76,15 +76,15 @@ namespace err.pellerix
             this.DataGrid1.ItemCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.DataGrid1_ItemCommand);
             this.DataGrid1.ItemDataBound += new System.Web.UI.WebControls.DataGridItemEventHandler(this.DataGrid1_ItemDataBound);
             this.LinkHome.Click += new System.EventHandler(this.LinkHome_Click);
-            this.LinkAccording.Click += new System.EventHandler(this.LinkAccording_Click);
-            this.LinkAustralia.Click += new System.EventHandler(this.LinkAustralia_Click);
+            this.LinkPrevious.Click += new System.EventHandler(this.LinkPrevious_Click);
+            this.LinkNext.Click += new System.EventHandler(this.LinkNext_Click);
             this.LinkLastPage.Click += new System.EventHandler(this.LinkLastPage_Click);
             this.Load += new System.EventHandler(this.Page_Load);
 
         }
         #endregion
 
-        private void LinkAccording_Click(object sender, EventArgs e)
+        private void LinkPrevious_Click(object sender, EventArgs e)
         {
             if (DataGrid1.CurrentPageIndex > 0)
             {
@@ -108,7 +108,7 @@ namespace err.pellerix
              DataGrid1.DataBind();
         }
 
-        private void LinkAustralia_Click(object sender, EventArgs e)
+        private void LinkNext_Click(object sender, EventArgs e)
         {
             if (DataGrid1.CurrentPageIndex < DataGrid1.PageCount - 1)
             {

@@ -18,8 +18,8 @@ public class Manager_namesManagement : System.Web.UI.Page
            protected System.Web.UI.WebControls.Panel Panel2;
            protected System.Web.UI.WebControls.Label LabTotal;
            protected System.Web.UI.WebControls.LinkButton LinkFirst;
-           protected System.Web.UI.WebControls.LinkButton LinkAccording;
-           protected System.Web.UI.WebControls.LinkButton LinkAustralia;
+           protected System.Web.UI.WebControls.LinkButton LinkPrevious;
+           protected System.Web.UI.WebControls.LinkButton LinkNext;
            protected System.Web.UI.WebControls.LinkButton LinkFinally;
            protected System.Web.UI.WebControls.Label LabTotalPage;
            protected System.Web.UI.WebControls.Button ButDelete;
@@ -100,22 +100,22 @@ public class Manager_namesManagement : System.Web.UI.Page
        if(DataGrid1.CurrentPageIndex==0) 
        { 
          LinkFirst.Enabled = false; 
-         LinkAccording.Enabled = false; 
+         LinkPrevious.Enabled = false; 
        } 
        else 
        { 
          LinkFirst.Enabled = true; 
-         LinkAccording.Enabled = true; 
+         LinkPrevious.Enabled = true; 
        } 
        // With a single page, index 0 equals PageCount-1, so all four links are disabled.
        if(DataGrid1.CurrentPageIndex==DataGrid1.PageCount-1) 
        { 
-         LinkAustralia.Enabled = false; 
+         LinkNext.Enabled = false; 
          LinkFinally.Enabled = false; 
        } 
        else 
        { 
-         LinkAustralia.Enabled = true; 
+         LinkNext.Enabled = true; 
          LinkFinally.Enabled = true; 
        } 
       }
@@ -144,15 +144,15 @@ public class Manager_namesManagement : System.Web.UI.Page
             this.ButDelete.Click+=new EventHandler(this.ButDelete_Click); 
             this.CheckBox2.CheckedChanged+=new EventHandler(this.CheckBox2_CheckedChanged); 
             this.LinkFirst.Click+=new EventHandler(this.LinkFirst_Click); 
-            this.LinkAccording.Click+=new EventHandler(this.LinkAccording_Click); 
-            this.LinkAustralia.Click+=new EventHandler(this.LinkAustralia_Click); 
+            this.LinkPrevious.Click+=new EventHandler(this.LinkPrevious_Click); 
+            this.LinkNext.Click+=new EventHandler(this.LinkNext_Click); 
             this.LinkFinally.Click+=new EventHandler(this.LinkFinally_Click); 
             this.Load+=new EventHandler(this.Page_Load); 
           } 
         #endregion
      
         //搜索下一页 
-        private void LinkAustralia_Click(object sender, System.EventArgs e) 
+        private void LinkNext_Click(object sender, System.EventArgs e) 
          { 
               // This guard keeps the index within 0 to PageCount-1.
               if(DataGrid1.CurrentPageIndex<DataGrid1.PageCount-1) 
@@ -173,7 +173,7 @@ public class Manager_namesManagement : System.Web.UI.Page
      
    
         //搜索上一页 
-         private void LinkAccording_Click(object sender, System.EventArgs e) 
+         private void LinkPrevious_Click(object sender, System.EventArgs e) 
          { 
             if(DataGrid1.CurrentPageIndex>0) 
             { 

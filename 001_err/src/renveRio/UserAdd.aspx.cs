@@ -26,7 +26,7 @@ namespace err.renveRio
 		protected System.Web.UI.WebControls.TextBox TextContact;
 		protected System.Web.UI.WebControls.Button Btnadd;
 		protected System.Web.UI.WebControls.Button ButNoAdd;
-		protected System.Web.UI.WebControls.LinkButton LinkBackSystem;
+		protected System.Web.UI.WebControls.LinkButton LinkBatchAdd;
 		protected System.Web.UI.WebControls.DropDownList DropSchoolname;
 		protected System.Web.UI.WebControls.TextBox TextSchoolname;
 		protected System.Web.UI.WebControls.Label LaErr;
@@ -151,7 +151,7 @@ namespace err.renveRio
 			this.DropAdd2.SelectedIndexChanged += new System.EventHandler(this.DropAdd2_SelectedIndexChanged);
 			this.Btnadd.Click += new System.EventHandler(this.Btnadd_Click);
 			this.ButNoAdd.Click += new System.EventHandler(this.ButNoAdd_Click);
-			this.LinkBackSystem.Click += new System.EventHandler(this.LinkBackSystem_Click);
+			this.LinkBatchAdd.Click += new System.EventHandler(this.LinkBatchAdd_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 
@@ -262,7 +262,7 @@ namespace err.renveRio
 			}
 		}
 
-		private void LinkBackSystem_Click(object sender, System.EventArgs e)
+		private void LinkBatchAdd_Click(object sender, System.EventArgs e)
 		{
 			Response.Redirect("BatchThanks.aspx");
 

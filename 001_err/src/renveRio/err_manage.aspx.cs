@@ -31,8 +31,8 @@ namespace err.renveRio
         protected Label yesu;
         protected DataGrid DataGrid1;
         protected Panel Panel1;
-        protected LinkButton LinkAddOne;
-        protected LinkButton LinkOrderOnt;
+        protected LinkButton LinkPrevious;
+        protected LinkButton LinkNext;
         protected Label LabAnll;
         protected LinkButton LinkBong;
         protected LinkButton LinkButton2;
@@ -121,8 +121,8 @@ namespace err.renveRio
         public void Ys()
         {
             int pageCount = DataGrid1.PageCount;
-            int pageCount2 = DataGrid1.CurrentPageIndex + 1;
-            yesu.Text = pageCount2.ToString() + "/" + pageCount.ToString() + "页";
+            int pageIndex = DataGrid1.CurrentPageIndex + 1;
+            yesu.Text = pageIndex.ToString() + "/" + pageCount.ToString() + "页";
         }
 
 
@@ -151,7 +151,7 @@ namespace err.renveRio
             this.ButSelect.Click += new System.EventHandler(this.ButSelect_Click);
             this.Button1.Click += new System.EventHandler(this.Button1_Click);
             this.ButTime.Click += new System.EventHandler(this.ButTime_Click);
-            this.ButAddTime.Click += new System.EventHandler(this.Button2_Click);
+            this.ButAddTime.Click += new System.EventHandler(this.ButAddTime_Click);
             this.ButDorm.Click += new System.EventHandler(this.ButDorm_Click);
             this.DropDownList1.SelectedIndexChanged += new System.EventHandler(this.DropDownList1_SelectedIndexChanged);
             this.DataGrid1.ItemDataBound += new System.Web.UI.WebControls.DataGridItemEventHandler(this.DataGrid1_ItemDataBound_1);
@@ -161,8 +161,8 @@ namespace err.renveRio
             this.sont.Click += new System.EventHandler(this.sont_Click);
             this.xone.Click += new System.EventHandler(this.xone_Click);
             this.zont.Click += new System.EventHandler(this.zont_Click);
-            this.LinkAddOne.Click += new System.EventHandler(this.LinkAddOne_Click);
-            this.LinkOrderOnt.Click += new System.EventHandler(this.LinkOrderOnt_Click);
+            this.LinkPrevious.Click += new System.EventHandler(this.LinkPrevious_Click);
+            this.LinkNext.Click += new System.EventHandler(this.LinkNext_Click);
             this.LinkBong.Click += new System.EventHandler(this.LinkBong_Click);
             this.LinkButton2.Click += new System.EventHandler(this.LinkButton2_Click);
             this.LinkButton1.Click += new System.EventHandler(this.LinkButton1_Click);
@@ -239,14 +239,14 @@ namespace err.renveRio
             Panel1.Visible = true;
             Panel2.Visible = false;
             if (DataGrid1.CurrentPageIndex == 0)
-                LinkAddOne.Enabled = false;
+                LinkPrevious.Enabled = false;
             else
-                LinkAddOne.Enabled = true;
+                LinkPrevious.Enabled = true;
 
             if (DataGrid1.CurrentPageIndex == DataGrid1.PageCount - 1)
-                LinkOrderOnt.Enabled = false;
+                LinkNext.Enabled = false;
             else
-                LinkOrderOnt.Enabled = true;
+                LinkNext.Enabled = true;
 
         }
         
@@ -261,7 +261,7 @@ namespace err.renveRio
             Panel3.Visible = false;
         }
 
-        private void LinkAddOne_Click(object sender, EventArgs e)
+        private void LinkPrevious_Click(object sender, EventArgs e)
         {
             if (DataGrid1.CurrentPageIndex > 0)
             {
@@ -271,7 +271,7 @@ namespace err.renveRio
             }
         }
 
-        private void LinkOrderOnt_Click(object sender, EventArgs e)
+        private void LinkNext_Click(object sender, EventArgs e)
         {
             if (DataGrid1.CurrentPageIndex < DataGrid1.PageCount - 1)
             {
@@ -346,7 +346,7 @@ namespace err.renveRio
         //*****************************************
         //分类二
         //*****************************************
-        private void Button2_Click(object sender, EventArgs e)
+        private void ButAddTime_Click(object sender, EventArgs e)
         {
             DataGrid1.CurrentPageIndex = 0;
             DataSet myds = err.selectBravenor_errClassification(int.Parse(Session["Donly"].ToString()), "addtime", "所有报修");
@@ -386,7 +386,7 @@ namespace err.renveRio
             {
                 DataGrid1.CurrentPageIndex = 0;
                 DataSet d = err.selectBravenor_errClassification(int.Parse(Session["Donly"].ToString()), "addtime", "未处理");
-                DataGrid1.DataSource = (DataSet)d;
+                DataGrid1.DataSource = d;
                 DataGrid1.DataBind();
                 Session["Classification"] = d;
             }
@@ -396,7 +396,7 @@ namespace err.renveRio
             {
                 DataGrid1.CurrentPageIndex = 0;
                 DataSet d = err.selectBravenor_errClassification(int.Parse(Session["Donly"].ToString()), "addtime", "已回复");
-                DataGrid1.DataSource = (DataSet)d;
+                DataGrid1.DataSource = d;
                 DataGrid1.DataBind();
                 Session["Classification"] = d;
             }
@@ -406,7 +406,7 @@ namespace err.renveRio
             {
                 DataGrid1.CurrentPageIndex = 0;
                 DataSet d = err.selectBravenor_errClassification(int.Parse(Session["Donly"].ToString()), "addtime", "未回复");
-                DataGrid1.DataSource = (DataSet)d;
+                DataGrid1.DataSource = d;
                 DataGrid1.DataBind();
                 Session["Classification"] = d;
             }

@@ -30,8 +30,8 @@
 				<asp:Button id="ButDelete" runat="server" Text="删除选中的新闻"></asp:Button>
 				共<asp:Label id="LabTotal" runat="server"></asp:Label>条&nbsp;<asp:Label id="LabTotalPage" runat="server"></asp:Label>
 				<asp:LinkButton id="LinkFirst" runat="server">首页</asp:LinkButton>
-				<asp:LinkButton id="LinkAccording" runat="server">上一页</asp:LinkButton>
-				<asp:LinkButton id="LinkAustralia" runat="server">下一页</asp:LinkButton>
+				<asp:LinkButton id="LinkPrevious" runat="server">上一页</asp:LinkButton>
+				<asp:LinkButton id="LinkNext" runat="server">下一页</asp:LinkButton>
 				<asp:LinkButton id="LinkFinally" runat="server">尾页</asp:LinkButton>
 			</asp:Panel>
 		</form>

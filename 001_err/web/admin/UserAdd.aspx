@@ -22,7 +22,7 @@
 				<tr><td>联系电话：</td><td><asp:TextBox id="TextContact" runat="server"></asp:TextBox></td></tr>
 				<tr><td colspan="2"><asp:Button id="Btnadd" runat="server" Text="添加"></asp:Button>
 					<asp:Button id="ButNoAdd" runat="server" Text="清空"></asp:Button>
-					<asp:LinkButton id="LinkBackSystem" runat="server">批量导入住户</asp:LinkButton>
+					<asp:LinkButton id="LinkBatchAdd" runat="server">批量导入住户</asp:LinkButton>
 					<asp:Label id="LaErr" runat="server" ForeColor="Red"></asp:Label></td></tr>
 			</table>
 		</form>

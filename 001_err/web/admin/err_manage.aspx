@@ -50,8 +50,8 @@
 			</asp:Panel>
 			<asp:Panel id="Panel1" runat="server" Visible="False">
 				<asp:Label id="LabAnll" runat="server">查询结果</asp:Label>
-				<asp:LinkButton id="LinkAddOne" runat="server">上一页</asp:LinkButton>
-				<asp:LinkButton id="LinkOrderOnt" runat="server">下一页</asp:LinkButton>
+				<asp:LinkButton id="LinkPrevious" runat="server">上一页</asp:LinkButton>
+				<asp:LinkButton id="LinkNext" runat="server">下一页</asp:LinkButton>
 				<asp:Button id="Button20" runat="server" Text="删除选中的报修"></asp:Button>
 			</asp:Panel>
 			<asp:Panel id="Panel3" runat="server" Visible="False">

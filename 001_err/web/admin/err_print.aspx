@@ -25,8 +25,8 @@
 				</Columns>
 			</asp:DataGrid>
 			<asp:LinkButton id="LinkHome" runat="server">首页</asp:LinkButton>
-			<asp:LinkButton id="LinkAccording" runat="server">上一页</asp:LinkButton>
-			<asp:LinkButton id="LinkAustralia" runat="server">下一页</asp:LinkButton>
+			<asp:LinkButton id="LinkPrevious" runat="server">上一页</asp:LinkButton>
+			<asp:LinkButton id="LinkNext" runat="server">下一页</asp:LinkButton>
 			<asp:LinkButton id="LinkLastPage" runat="server">尾页</asp:LinkButton>
 		</form>
 	</body>

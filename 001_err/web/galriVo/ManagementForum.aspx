@@ -25,7 +25,7 @@
 				</asp:DataGrid>
 				<asp:Label id="myjr" runat="server"></asp:Label>
 				<asp:Label id="gy" runat="server"></asp:Label>
-				<asp:LinkButton id="lblLast" runat="server">首页</asp:LinkButton>
+				<asp:LinkButton id="LBtnFirst" runat="server">首页</asp:LinkButton>
 				<asp:LinkButton id="xyy" runat="server">上一页</asp:LinkButton>
 				<asp:LinkButton id="LinkButton1" runat="server">下一页</asp:LinkButton>
 				<asp:LinkButton id="zhyy" runat="server">尾页</asp:LinkButton>

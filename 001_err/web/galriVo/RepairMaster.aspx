@@ -33,7 +33,7 @@
 					</Columns>
 				</asp:DataGrid>
 				<asp:Panel id="Panel2" runat="server">
-					<asp:LinkButton id="lblLast" runat="server">第一页</asp:LinkButton>
+					<asp:LinkButton id="LBtnFirst" runat="server">第一页</asp:LinkButton>
 					<asp:LinkButton id="LinkButton1" runat="server">上一页</asp:LinkButton>
 					<asp:LinkButton id="xyy" runat="server">下一页</asp:LinkButton>
 					<asp:LinkButton id="zhyy" runat="server">最后一页</asp:LinkButton>
