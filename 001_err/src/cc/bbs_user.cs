@@ -9,7 +9,7 @@ namespace err.cc
     {
         public bool addbbs_user(string name, string password, int sex, string email, string bravenor_truename, string bravenor_schoolid, string bravenor_schoolname, string bravenor_dorm, string bravenor_add1, string bravenor_add2)
         {
-            bool flag = false;
+            bool result = false;
             SqlConnection connection = DB.creatCon();
             connection.Open();
             SqlCommand command = new SqlCommand {
@@ -58,15 +58,15 @@ namespace err.cc
             };
             command.Parameters.Add(parameter10);
             SqlParameter parameter11 = new SqlParameter("@Result", SqlDbType.Bit) {
-                Value = flag,
+                Value = result,
                 Direction = ParameterDirection.Output
             };
             command.Parameters.Add(parameter11);
             try
             {
                 command.ExecuteNonQuery();
-                flag = (bool) parameter11.Value;
-                if (flag)
+                result = (bool) parameter11.Value;
+                if (result)
                 {
                     return true;
                 }
@@ -152,7 +152,7 @@ namespace err.cc
 
         public bool selectbbs_userByEmail(string Email)
         {
-            bool flag = true;
+            bool result = true;
             DataSet dataSet = new DataSet();
             SqlConnection selectConnection = DB.creatCon();
             SqlDataAdapter adapter = new SqlDataAdapter {
@@ -168,8 +168,8 @@ namespace err.cc
             };
             adapter.SelectCommand.Parameters.Add(parameter2);
             adapter.Fill(dataSet);
-            flag = (bool) parameter2.Value;
-            if (!flag)
+            result = (bool) parameter2.Value;
+            if (!result)
             {
                 dataSet.Clear();
                 return false;
@@ -208,7 +208,7 @@ namespace err.cc
 
         public bool UpdateBbs_user(string name, string bravenor_truename, string bravenor_schoolid, string bravenor_schoolname, string bravenor_dorm, string bravenor_add1, string bravenor_add2)
         {
-            bool flag = false;
+            bool result = false;
             SqlConnection connection = DB.creatCon();
             connection.Open();
             SqlCommand command = new SqlCommand {
@@ -245,15 +245,15 @@ namespace err.cc
             };
             command.Parameters.Add(parameter7);
             SqlParameter parameter8 = new SqlParameter("@Result", SqlDbType.Bit) {
-                Value = flag,
+                Value = result,
                 Direction = ParameterDirection.Output
             };
             command.Parameters.Add(parameter8);
             try
             {
                 command.ExecuteNonQuery();
-                flag = (bool) parameter8.Value;
-                if (flag)
+                result = (bool) parameter8.Value;
+                if (result)
                 {
                     return true;
                 }
@@ -277,7 +277,7 @@ namespace err.cc
 
         public string UpdateBbs_userByName(string name)
         {
-            string str = "";
+            string dorm = "";
             SqlConnection connection = DB.creatCon();
             connection.Open();
             SqlCommand command = new SqlCommand {
@@ -290,7 +290,7 @@ namespace err.cc
             };
             command.Parameters.Add(parameter);
             SqlParameter parameter2 = new SqlParameter("@bravenor_dorm", SqlDbType.NVarChar, 50) {
-                Value = str,
+                Value = dorm,
                 Direction = ParameterDirection.Output
             };
             command.Parameters.Add(parameter2);
@@ -299,14 +299,14 @@ namespace err.cc
                 command.ExecuteNonQuery();
                 try
                 {
-                    str = (string) parameter2.Value;
+                    dorm = (string) parameter2.Value;
                 }
                 catch (Exception exception)
                 {
                     exception.GetBaseException();
                     return "";
                 }
-                return str;
+                return dorm;
             }
             finally
             {
@@ -316,7 +316,7 @@ namespace err.cc
 
         public bool UpdateBbs_userByBravenor_dorm(string UserName, string Pwd, string NewDorm)
         {
-            bool flag = false;
+            bool result = false;
             SqlConnection connection = DB.creatCon();
             connection.Open();
             SqlCommand command = new SqlCommand {
@@ -337,20 +337,20 @@ namespace err.cc
             };
             command.Parameters.Add(parameter3);
             SqlParameter parameter4 = new SqlParameter("@Result", SqlDbType.Bit) {
-                Value = flag,
+                Value = result,
                 Direction = ParameterDirection.Output
             };
             command.Parameters.Add(parameter4);
             try
             {
                 command.ExecuteNonQuery();
-                flag = (bool) parameter4.Value;
+                result = (bool) parameter4.Value;
             }
             finally
             {
                 connection.Close();
             }
-            if (flag)
+            if (result)
             {
                 return true;
             }

@@ -41,12 +41,12 @@ namespace err.galriVo
         {
             if (((base.Session["name"] != null) && (base.Request.QueryString["id"] != null)) && (base.Session["name"].ToString() != ""))
             {
-                DataSet set = this.user.selectBbs_userByname(base.Session["name"].ToString().Trim());
-                this.zname.Text = set.Tables[0].Rows[0]["bravenor_truename"].ToString();
-                this.shoolp.Text = set.Tables[0].Rows[0]["bravenor_schoolname"].ToString();
-                this.Address.Text = set.Tables[0].Rows[0]["bravenor_add1"].ToString() + "省" + set.Tables[0].Rows[0]["bravenor_add2"].ToString();
-                this.email.Text = set.Tables[0].Rows[0]["email"].ToString();
-                DataSet set2 = this.file.selectBravenor_fileByBravenor_schoolname(set.Tables[0].Rows[0]["bravenor_schoolid"].ToString());
+                DataSet dsUser = this.user.selectBbs_userByname(base.Session["name"].ToString().Trim());
+                this.zname.Text = dsUser.Tables[0].Rows[0]["bravenor_truename"].ToString();
+                this.shoolp.Text = dsUser.Tables[0].Rows[0]["bravenor_schoolname"].ToString();
+                this.Address.Text = dsUser.Tables[0].Rows[0]["bravenor_add1"].ToString() + "省" + dsUser.Tables[0].Rows[0]["bravenor_add2"].ToString();
+                this.email.Text = dsUser.Tables[0].Rows[0]["email"].ToString();
+                DataSet dsFile = this.file.selectBravenor_fileByBravenor_schoolname(dsUser.Tables[0].Rows[0]["bravenor_schoolid"].ToString());
                 this.Other.Text = this.froum.selectFroumById(int.Parse(base.Request.QueryString["id"].ToString())).Tables[0].Rows[0]["Content"].ToString();
             }
             else

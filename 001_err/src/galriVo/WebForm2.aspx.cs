@@ -22,18 +22,18 @@ namespace err.galriVo
                 Label label = (Label) e.Item.FindControl("Label1");
                 DataSet dataSet = new DataSet();
                 new SqlDataAdapter("select * from bravenor_err where id=4", this.conCity).Fill(dataSet);
-                string[] strArray = dataSet.Tables[0].Rows[0]["err"].ToString().Split(new char[] { '、' });
-                for (int i = 0; i < (strArray.Length - 1); i++)
+                string[] errTypes = dataSet.Tables[0].Rows[0]["err"].ToString().Split(new char[] { '、' });
+                for (int i = 0; i < (errTypes.Length - 1); i++)
                 {
-                    DataSet dataSet2 = new DataSet();
-                    SqlDataAdapter adapter2 = new SqlDataAdapter("select * from bravenor_err_type1 where type1=@type1", this.conCity);
-                    adapter2.SelectCommand.Parameters.AddWithValue("@type1", strArray[i].ToString());
-                    adapter2.Fill(dataSet2);
-                    if (dataSet2.Tables[0].Rows[0]["pid"].ToString() == e.Item.Cells[0].Text)
+                    DataSet typeSet = new DataSet();
+                    SqlDataAdapter typeAdapter = new SqlDataAdapter("select * from bravenor_err_type1 where type1=@type1", this.conCity);
+                    typeAdapter.SelectCommand.Parameters.AddWithValue("@type1", errTypes[i].ToString());
+                    typeAdapter.Fill(typeSet);
+                    if (typeSet.Tables[0].Rows[0]["pid"].ToString() == e.Item.Cells[0].Text)
                     {
-                        label.Text = label.Text + " " + strArray[i].ToString();
+                        label.Text = label.Text + " " + errTypes[i].ToString();
                     }
-                    base.Response.Write(dataSet2.Tables[0].Rows[0]["pid"].ToString());
+                    base.Response.Write(typeSet.Tables[0].Rows[0]["pid"].ToString());
                 }
                 if (label.Text == "")
                 {

@@ -55,10 +55,10 @@ namespace err.galriVo
                 try
                 {
                     DataSet dsCity = new DataSet();
-                    string errName = "select id,name,Title,ISNULL((select top 1 ('<BR> 最新回复："
+                    string sql = "select id,name,Title,ISNULL((select top 1 ('<BR> 最新回复："
                         + "'+Username+'| '+cast(AddTime as char)) from Bravenor_Comment where Err_ID=bravenor_err.id order by AddTime desc),'') as FeedBack,"
                         + "key2,key3,addtime from bravenor_err where " + "name=@name " + "order by addtime desc";
-                    SqlDataAdapter daCity = new SqlDataAdapter(errName, conCity);
+                    SqlDataAdapter daCity = new SqlDataAdapter(sql, conCity);
                     daCity.SelectCommand.Parameters.AddWithValue("@name", Session["name"].ToString());
                     daCity.Fill(dsCity);
                     DataGrid1.DataSource = dsCity;
@@ -109,10 +109,10 @@ namespace err.galriVo
                 try
                 {
                     DataSet dsCity = new DataSet();
-                    string errName = "select id,name,Title,ISNULL((select top 1 ('<BR> 最新回复："
+                    string sql = "select id,name,Title,ISNULL((select top 1 ('<BR> 最新回复："
                         + "'+Username+'| '+cast(AddTime as char)) from Bravenor_Comment where Err_ID=bravenor_err.id order by AddTime desc),'') as FeedBack,"
                         + "key2,key3,addtime from bravenor_err where " + "name=@name " + "order by addtime desc";
-                    SqlDataAdapter daCity = new SqlDataAdapter(errName, conCity);
+                    SqlDataAdapter daCity = new SqlDataAdapter(sql, conCity);
                     daCity.SelectCommand.Parameters.AddWithValue("@name", Session["name"].ToString());
                     daCity.Fill(dsCity);
                     if (dsCity.Tables[0].Rows.Count == 0)

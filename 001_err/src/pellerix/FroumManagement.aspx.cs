@@ -74,10 +74,10 @@ namespace err.pellerix
             {
                 while (enumerator.MoveNext())
                 {
-                    TableCell current = (TableCell) enumerator.Current;
-                    if (current.Controls.Count > 0)
+                    TableCell cell = (TableCell) enumerator.Current;
+                    if (cell.Controls.Count > 0)
                     {
-                        foreach (Control control in current.Controls)
+                        foreach (Control control in cell.Controls)
                         {
                             if (control.ToString() == "System.Web.UI.WebControls.DataGridLinkButton")
                             {

@@ -34,13 +34,13 @@ namespace err.renveRio
         private void DataList1_ItemDataBound(object sender, DataListItemEventArgs e)
         {
             DataSet dataSet = new DataSet();
-            DataSet set2 = new DataSet();
+            DataSet typeSet = new DataSet();
             Label label = (Label) e.Item.FindControl("Label1");
             CheckBoxList list = (CheckBoxList) e.Item.FindControl("CheckBoxList1");
             SqlDataAdapter typeAdapter = new SqlDataAdapter("select * from bravenor_err_type where type=@type", this.conCity);
             typeAdapter.SelectCommand.Parameters.AddWithValue("@type", label.Text);
-            typeAdapter.Fill(set2);
-            new SqlDataAdapter("select * from bravenor_err_type1 where pid='" + int.Parse(set2.Tables[0].Rows[0]["id"].ToString()) + "'", this.conCity).Fill(dataSet);
+            typeAdapter.Fill(typeSet);
+            new SqlDataAdapter("select * from bravenor_err_type1 where pid='" + int.Parse(typeSet.Tables[0].Rows[0]["id"].ToString()) + "'", this.conCity).Fill(dataSet);
             list.DataSource = dataSet;
             list.DataTextField = "type1";
             list.DataValueField = "id";
@@ -94,8 +94,8 @@ namespace err.renveRio
             {
                 DataSet dataSet = new DataSet();
                 new SqlDataAdapter("select * from bravenor_err where id='" + int.Parse(base.Request.QueryString["id"].ToString()) + "'", this.conCity).Fill(dataSet);
-                string[] strArray = dataSet.Tables[0].Rows[0]["err"].ToString().Split(new char[] { '、' });
-                int length = strArray.Length;
+                string[] errTypes = dataSet.Tables[0].Rows[0]["err"].ToString().Split(new char[] { '、' });
+                int length = errTypes.Length;
                 foreach (DataListItem item in DataList1.Items)
                 {
                     CheckBoxList list = (CheckBoxList) item.FindControl("CheckBoxList1");
@@ -104,16 +104,16 @@ namespace err.renveRio
                         list.Items[j].Selected = false;
                         for (int k = 0; k <= length - 1; k++)
                         {
-                            if (list.Items[j].Text == strArray[k].ToString())
+                            if (list.Items[j].Text == errTypes[k].ToString())
                             {
                                 list.Items[j].Selected = true;
                             }
                         }
                     }
                 }
-                bool flag = (bool) dataSet.Tables[0].Rows[0]["key2"];
+                bool handled = (bool) dataSet.Tables[0].Rows[0]["key2"];
                 booking.Text = dataSet.Tables[0].Rows[0]["booking"].ToString();
-                if (flag)
+                if (handled)
                 {
                     this.key2.Checked = true;
                     this.key2B.Checked = false;
@@ -207,17 +207,17 @@ namespace err.renveRio
         {
             DataSet dataSet = new DataSet();
             new SqlDataAdapter("select * from bravenor_err where id='" + int.Parse(base.Request.QueryString["id"].ToString()) + "'", this.conCity).Fill(dataSet);
-            int num = 0;
-            int num2 = 0;
+            int handled = 0;
+            int replied = 0;
             if (this.key2.Checked)
             {
-                num = 1;
+                handled = 1;
             }
             if (this.TextKey3.Text != "")
             {
-                num2 = 1;
+                replied = 1;
             }
-            string other = "";
+            string errText = "";
             foreach (DataListItem item in this.DataList1.Items)
             {
                 CheckBoxList list = (CheckBoxList) item.FindControl("CheckBoxList1");
@@ -225,11 +225,11 @@ namespace err.renveRio
                 {
                     if (list.Items[j].Selected)
                     {
-                        other = list.Items[j].Text + "、" + other;
+                        errText = list.Items[j].Text + "、" + errText;
                     }
                 }
             }
-            this.ja.updateBravenor_err2(base.Request.QueryString["id"].ToString(), other, base.Request.Form["content1"], this.TextKey3.Text, num, num2);
+            this.ja.updateBravenor_err2(base.Request.QueryString["id"].ToString(), errText, base.Request.Form["content1"], this.TextKey3.Text, handled, replied);
             if (Session["adminClass"].ToString() == "管理员")
             {
                 base.Response.Redirect("Manager_err_manage.aspx");
