@@ -27,7 +27,7 @@ namespace err.renveRio
 		private void CreateImages(string checkCode)
 		{
 			// Each character gets 13 px, so four digits give a 52 x 23 image.
-			int iwidth = (int)(checkCode.Length * 13);
+			int iwidth = checkCode.Length * 13;
 			System.Drawing.Bitmap Img = new Bitmap(iwidth,23);
 			Graphics g = Graphics.FromImage(Img);
 			g.Clear(Color.White);
@@ -44,8 +44,8 @@ namespace err.renveRio
 			}
 			for(int i=0;i<checkCode.Length;i++)
 			{
-				int cindex=rand.Next(8);
-				int findex=rand.Next(5);
+				int cindex=rand.Next(c.Length);
+				int findex=rand.Next(fonts.Length);
 				
 				Font f=new System.Drawing.Font(fonts[findex],10,System.Drawing.FontStyle.Bold);
 				Brush b=new System.Drawing.SolidBrush(c[cindex]);
