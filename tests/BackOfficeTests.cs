@@ -1,4 +1,4 @@
-// The back office, part 1 (jobs 12-16): sign in and the menu, communities, sections, managers,
+// The back office, part 1: sign in and the menu, communities, sections, managers,
 // provinces and cities, residents, and the refusals these pages make.
 using System.Text;
 using System.Text.RegularExpressions;

@@ -1,4 +1,4 @@
-// The public site (jobs 1-6 of shared/JOBS.md): registration, sign-in and sign-out, the home page,
+// The public site: registration, sign-in and sign-out, the home page,
 // news, the repair lists with one request, dining rooms and companies.
 using System.Text.RegularExpressions;
 
