@@ -143,7 +143,7 @@ namespace err.cc
                 CommandType = CommandType.StoredProcedure,
                 CommandText = "sp_GetCompany"
             };
-            SqlParameter parameter = new SqlParameter("@KeyWord", SqlDbType.NVarChar, 0x1f4) {
+            SqlParameter parameter = new SqlParameter("@KeyWord", SqlDbType.NVarChar, 500) {
                 Value = KeyWord
             };
             command.Parameters.Add(parameter);

@@ -21,7 +21,7 @@ namespace err.cc
                 Value = name
             };
             command.Parameters.Add(parameter);
-            SqlParameter parameter2 = new SqlParameter("@password", SqlDbType.NVarChar, 0x2d) {
+            SqlParameter parameter2 = new SqlParameter("@password", SqlDbType.NVarChar, 45) {
                 Value = password
             };
             command.Parameters.Add(parameter2);

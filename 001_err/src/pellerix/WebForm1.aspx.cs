@@ -119,7 +119,7 @@ namespace err.pellerix
 			if(Session["adminClass"].ToString()=="物业经理")
 			{  
 				DataSet cObjDs=admin.selectBravenor_admin(Session["id"].ToString());
-				string strPower=(string)cObjDs.Tables[0].Rows[0]["power"].ToString();
+				string strPower=cObjDs.Tables[0].Rows[0]["power"].ToString();
 				// power is a comma-separated list of flags in a fixed menu order and needs at
 				// least 11 entries. A "0" blanks the link and hides its icon; for example
 				// "1,0,1,1,1,1,1,1,1,1,1" hides only HyperLink2 and Image3.
