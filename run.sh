@@ -6,7 +6,7 @@
 #   ./run.sh stop
 set -e
 top=$(cd "$(dirname "$0")" && pwd)
-web=$top/001_err/web
+web=$top/err/web
 run=$top/.run
 export MONO_IOMAP=all SQLSERVER_PORT=${SQLSERVER_PORT:-1433} SITE_PORT=${SITE_PORT:-8080}
 mkdir -p "$run"
@@ -28,8 +28,8 @@ install() {
 
 build() {
 	(flock 9
-	dotnet build "$top/001_err/err.csproj" -v q -nologo
-	dotnet build "$top/002_installDB/installDB.csproj" -v q -nologo
+	dotnet build "$top/err/err.csproj" -v q -nologo
+	dotnet build "$top/installDB/installDB.csproj" -v q -nologo
 	dotnet build "$top/stubs/SqlServer/SqlServer.csproj" -c Release -v q -nologo
 	) 9>"$run/build.lock"
 }

@@ -11,7 +11,7 @@ namespace tests;
 public class Browser
 {
 	public static readonly string Root = Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8080/";
-	static readonly string WebRoot = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../001_err/web"));
+	static readonly string WebRoot = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../err/web"));
 	readonly HttpClient http;
 	public string Html;
 	public Uri Url;

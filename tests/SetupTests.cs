@@ -26,7 +26,7 @@ public class SetupTests
 		var db = Browser.Unique("db");
 		b.Post(null, new() { ["server"] = "127.0.0.1", ["uid"] = "sa", ["pwd"] = "p%w", ["dbname"] = db });
 		Assert.Contains("Win32Exception", b.Html);
-		var bat = File.ReadAllText(Path.Combine(Top, "001_err/web/bxxt.bat"));
+		var bat = File.ReadAllText(Path.Combine(Top, "err/web/bxxt.bat"));
 		Assert.Contains($"osql -U\"sa\" -P\"p%%w\" -S\"127.0.0.1\" -d\"{db}\" -i \"", bat);
 		Assert.Contains("bxxt.sql\"", bat);
 	}
@@ -36,7 +36,7 @@ public class SetupTests
 	{
 		var db = Browser.Unique("setup").ToLowerInvariant();
 		var target = Path.Combine(Path.GetTempPath(), db);
-		var log = Run("bash", out var exit, $"{Top}/002_installDB/example.sh", target, db);
+		var log = Run("bash", out var exit, $"{Top}/installDB/example.sh", target, db);
 		Assert.NotEqual(0, exit);
 		Assert.Contains("Access denied", log);
 		Assert.Contains($"-S\"127.0.0.1\" -d\"{db}\" -i \"{target}/db.sql\"", File.ReadAllText(Path.Combine(target, "install.bat")));

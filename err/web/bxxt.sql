@@ -1,5 +1,5 @@
 -- bxxt.sql: the database of the property-repair site (物业报修系统).
--- Run inside the target database: install.aspx runs it through osql as bxxt.sql, 002_installDB as db.sql.
+-- Run inside the target database: install.aspx runs it through osql as bxxt.sql, installDB as db.sql.
 -- Tables, the three views, the 91 stored procedures that cc/ and the pages call, then the seed.
 -- Flags: bravenor_err.key2 = handled (已处理), key3 = replied (已回复); froum.Answered = the managers answered.
 -- Every @Result OUTPUT is set on every path: 1 = done, 0 = refused (a name that exists, a wrong password, no such row).
